@@ -1,0 +1,18 @@
+using Com.Google.Android.Gms.Common.Api;
+
+namespace Com.Google.Android.Gms.Games.Stats
+{
+    public interface Stats
+    {
+        /// <summary>
+        /// When forceReload is true, any cached stats are ignored.
+        /// </summary>
+        PendingResult<Stats_LoadPlayerStatsResultObject> loadPlayerStats(
+                GoogleApiClient apiClient, bool forceReload);
+    }
+
+    public interface Stats_LoadPlayerStatsResult : Result
+    {
+        PlayerStats getPlayerStats();
+    }
+}

@@ -1,0 +1,33 @@
+using UnityEngine;
+
+public class FPSDisplay : MonoBehaviour
+{
+	
+
+	private float deltaTime = 0.0f;
+
+	void Update()
+	{
+		// Each frame moves the average a tenth of the way toward the latest frame time, smoothing
+		// the readout.
+		deltaTime += (Time.deltaTime - deltaTime) * 0.1f;
+	}
+
+	void OnGUI()
+	{
+		int w = Screen.width, h = Screen.height;
+
+		GUIStyle style = new GUIStyle();
+
+		Rect rect = new Rect(0, 0, w, h * 2 / 100);
+		style.alignment = TextAnchor.UpperLeft;
+		// Font and label height are 2% of screen height, for example 21 pixels on a 1080 high
+		// screen.
+		style.fontSize = h * 2 / 100;
+		style.normal.textColor = new Color (1.0f, 1.0f, 1.0f, 1.0f);
+		float msec = deltaTime * 1000.0f;
+		float fps = 1.0f / deltaTime;
+		string text = string.Format("{0:0.0} ms ({1:0.} fps)", msec, fps);
+		GUI.Label(rect, text, style);
+	}
+}

@@ -1,0 +1,30 @@
+using UnityEngine;
+
+
+
+[RequireComponent(typeof(Renderer))]
+public class ScrollBehaviour : MonoBehaviour
+{
+    public int materialIndex = 0;
+    public Vector2 uvAnimationRate = new Vector2(1.0f, 0.0f);
+    public string textureName = "_MainTex";
+
+    Vector2 uvOffset = Vector2.zero;
+
+    public ScrollBehaviour()
+    {
+
+    }
+
+    void LateUpdate()
+    {
+        // The offset keeps advancing while the renderer is off, so scrolling resumes where it
+        // would have been.
+        uvOffset += (uvAnimationRate * Time.deltaTime);
+        if (GetComponent<Renderer>().enabled)
+        {
+            // materialIndex must lie within the renderer's materials.
+            GetComponent<Renderer>().materials[materialIndex].SetTextureOffset(textureName, uvOffset);
+        }
+    }
+}

@@ -493,6 +493,31 @@ public class DataMgr : MonoBehaviour
         ShakeObj.instance.flag = false;
     }
 
+    /// <summary>
+    /// Opens the "go to Main?" popup of a level and pauses; the back key and the HUD's home button
+    /// both come here.
+    /// </summary>
+    public void OpenPausePopup()
+    {
+        if (tmpObj == null)
+        {
+            if (SoundEffectMgr.instance.soundEffectOnFlag)
+            {
+                playUI();
+            }
+
+            tmpCoroutine = StartCoroutine(PuaseDelay());
+
+            Camera.main.gameObject.GetComponent<Blur>().enabled = true;
+            Blur blur = Camera.main.gameObject.GetComponent<Blur>();
+            blur.blurSpread = .1f;
+            blur.iterations = 2;
+
+            tmpObj = Instantiate(popupGoMain);
+            gameState = GameState.popup;
+        }
+    }
+
     void Update()
     {
         if (Input.GetKeyDown(KeyCode.Escape))
@@ -565,23 +590,7 @@ public class DataMgr : MonoBehaviour
                 }
                 else if (gameState == GameState.play)
                 {
-                    if (tmpObj == null)
-                    {
-                        if (SoundEffectMgr.instance.soundEffectOnFlag)
-                        {
-                            playUI();
-                        }
-
-                        tmpCoroutine = StartCoroutine(PuaseDelay());
-
-                        Camera.main.gameObject.GetComponent<Blur>().enabled = true;
-                        Blur blur = Camera.main.gameObject.GetComponent<Blur>();
-                        blur.blurSpread = .1f;
-                        blur.iterations = 2;
-
-                        tmpObj = Instantiate(popupGoMain);
-                        gameState = GameState.popup;
-                    }
+                    OpenPausePopup();
                 }
                 else if (gameState == GameState.popup)
                 {

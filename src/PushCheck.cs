@@ -110,7 +110,7 @@ public class PushCheck : MonoBehaviour {
             start4 = tr.position + Vector3.right * 0.1f;
             startCen = tr.position;
         }
-        else if (GameMgr.instance.loadedLevel == GameMgr.LoadedLevel.size2) {
+        else if (GameMgr.instance.loadedLevel == GameMgr.LoadedLevel.size4) {
             start1 = tr.position + Vector3.forward * 0.125f;
             start2 = tr.position + Vector3.back * 0.125f;
             start3 = tr.position + Vector3.left * 0.125f;
@@ -154,7 +154,7 @@ public class PushCheck : MonoBehaviour {
                     else if (GameMgr.instance.loadedLevel == GameMgr.LoadedLevel.size5) {
                         blockedPos = hit1.transform.parent.gameObject.transform.position + Vector3.up * 0.2f;
                     }
-                    else if (GameMgr.instance.loadedLevel == GameMgr.LoadedLevel.size2) {
+                    else if (GameMgr.instance.loadedLevel == GameMgr.LoadedLevel.size4) {
                         blockedPos = hit1.transform.parent.gameObject.transform.position + Vector3.up * 0.25f;
                     }
 
@@ -183,7 +183,7 @@ public class PushCheck : MonoBehaviour {
                     else if (GameMgr.instance.loadedLevel == GameMgr.LoadedLevel.size5) {
                         blockedPos = hit1.transform.parent.gameObject.transform.position + Vector3.up * 0.2f;
                     }
-                    else if (GameMgr.instance.loadedLevel == GameMgr.LoadedLevel.size2) {
+                    else if (GameMgr.instance.loadedLevel == GameMgr.LoadedLevel.size4) {
                         blockedPos = hit1.transform.parent.gameObject.transform.position + Vector3.up * 0.25f;
                     }
 
@@ -210,7 +210,7 @@ public class PushCheck : MonoBehaviour {
                     else if (GameMgr.instance.loadedLevel == GameMgr.LoadedLevel.size5) {
                         blockedPos = hit2.transform.parent.gameObject.transform.position + Vector3.up * 0.2f;
                     }
-                    else if (GameMgr.instance.loadedLevel == GameMgr.LoadedLevel.size2) {
+                    else if (GameMgr.instance.loadedLevel == GameMgr.LoadedLevel.size4) {
                         blockedPos = hit2.transform.parent.gameObject.transform.position + Vector3.up * 0.25f;
                     }
 
@@ -235,7 +235,7 @@ public class PushCheck : MonoBehaviour {
                     else if (GameMgr.instance.loadedLevel == GameMgr.LoadedLevel.size5) {
                         blockedPos = hit2.transform.parent.gameObject.transform.position + Vector3.up * 0.2f;
                     }
-                    else if (GameMgr.instance.loadedLevel == GameMgr.LoadedLevel.size2) {
+                    else if (GameMgr.instance.loadedLevel == GameMgr.LoadedLevel.size4) {
                         blockedPos = hit2.transform.parent.gameObject.transform.position + Vector3.up * 0.25f;
                     }
 
@@ -262,7 +262,7 @@ public class PushCheck : MonoBehaviour {
                     else if (GameMgr.instance.loadedLevel == GameMgr.LoadedLevel.size5) {
                         blockedPos = hit3.transform.parent.gameObject.transform.position + Vector3.up * 0.2f;
                     }
-                    else if (GameMgr.instance.loadedLevel == GameMgr.LoadedLevel.size2) {
+                    else if (GameMgr.instance.loadedLevel == GameMgr.LoadedLevel.size4) {
                         blockedPos = hit3.transform.parent.gameObject.transform.position + Vector3.up * 0.25f;
                     }
 
@@ -288,7 +288,7 @@ public class PushCheck : MonoBehaviour {
                     else if (GameMgr.instance.loadedLevel == GameMgr.LoadedLevel.size5) {
                         blockedPos = hit3.transform.parent.gameObject.transform.position + Vector3.up * 0.2f;
                     }
-                    else if (GameMgr.instance.loadedLevel == GameMgr.LoadedLevel.size2) {
+                    else if (GameMgr.instance.loadedLevel == GameMgr.LoadedLevel.size4) {
                         blockedPos = hit3.transform.parent.gameObject.transform.position + Vector3.up * 0.25f;
                     }
 
@@ -318,7 +318,7 @@ public class PushCheck : MonoBehaviour {
                     else if (GameMgr.instance.loadedLevel == GameMgr.LoadedLevel.size5) {
                         blockedPos = hit4.transform.parent.gameObject.transform.position + Vector3.up * 0.2f;
                     }
-                    else if (GameMgr.instance.loadedLevel == GameMgr.LoadedLevel.size2) {
+                    else if (GameMgr.instance.loadedLevel == GameMgr.LoadedLevel.size4) {
                         blockedPos = hit4.transform.parent.gameObject.transform.position + Vector3.up * 0.25f;
                     }
 
@@ -344,7 +344,7 @@ public class PushCheck : MonoBehaviour {
                     else if (GameMgr.instance.loadedLevel == GameMgr.LoadedLevel.size5) {
                         blockedPos = hit4.transform.parent.gameObject.transform.position + Vector3.up * 0.2f;
                     }
-                    else if (GameMgr.instance.loadedLevel == GameMgr.LoadedLevel.size2) {
+                    else if (GameMgr.instance.loadedLevel == GameMgr.LoadedLevel.size4) {
                         blockedPos = hit4.transform.parent.gameObject.transform.position + Vector3.up * 0.25f;
                     }
 
@@ -375,7 +375,7 @@ public class PushCheck : MonoBehaviour {
                     else if (GameMgr.instance.loadedLevel == GameMgr.LoadedLevel.size5) {
                         blockedPos = new Vector3(tr.position.x, (hit5.transform.position + Vector3.up * 0.1f).y, tr.position.z);
                     }
-                    else if (GameMgr.instance.loadedLevel == GameMgr.LoadedLevel.size2) {
+                    else if (GameMgr.instance.loadedLevel == GameMgr.LoadedLevel.size4) {
                         blockedPos = new Vector3(tr.position.x, (hit5.transform.position + Vector3.up * 0.125f).y, tr.position.z);
                     }
                     // A direct snap, unlike the eased moves for the other hits.
@@ -400,7 +400,7 @@ public class PushCheck : MonoBehaviour {
                     else if (GameMgr.instance.loadedLevel == GameMgr.LoadedLevel.size5) {
                         blockedPos = hit5.transform.parent.gameObject.transform.position + Vector3.up * 0.2f;
                     }
-                    else if (GameMgr.instance.loadedLevel == GameMgr.LoadedLevel.size2) {
+                    else if (GameMgr.instance.loadedLevel == GameMgr.LoadedLevel.size4) {
                         blockedPos = hit5.transform.parent.gameObject.transform.position + Vector3.up * 0.25f;
                     }
 

@@ -142,7 +142,7 @@ public class RollbackTutManager : MonoBehaviour
         tutText.lineSpacing = 1.2f;
         
         // Languages other than Korean and English leave the text unchanged.
-        if (DataMgr.instance.language == DataMgr.SelectedLanguage.Korean)
+        if (DataMgr.instance.language == DataMgr.SelectedLanguage.korean)
         {
             tutText.text = st.tutBack_text_KR;
         }

@@ -84,7 +84,7 @@ public class SoundMgr : MonoBehaviour
             source.clip = BGMs[0];
             source.Play();
         }
-        else if (GameMgr.instance.chapterState == GameMgr.ChapterState.tutorial)
+        else if (GameMgr.instance.chapterState == GameMgr.ChapterState.ch1)
         {
             source.clip = BGMs[1];
             source.Play();
@@ -129,7 +129,7 @@ public class SoundMgr : MonoBehaviour
             }
         }
         
-        else if (GameMgr.instance.chapterState == GameMgr.ChapterState.tutorial)
+        else if (GameMgr.instance.chapterState == GameMgr.ChapterState.ch1)
         {
             if (source.clip == BGMs[1])
             {

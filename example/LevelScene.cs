@@ -7,6 +7,9 @@ namespace Example
     public static class LevelScene
     {
         public static void BuildAssets() { }
-        public static void Build(string name) { }
+        public static void Build(string name)
+        {
+            LevelExtras.Build(name);
+        }
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using Object = UnityEngine.Object;
 
 namespace Example
 {
@@ -48,6 +49,7 @@ namespace Example
     {
         public static void Build()
         {
+            Managers.BuildAssets();
             MainScene.BuildAssets();
             LevelScene.BuildAssets();
         }
@@ -82,13 +84,13 @@ namespace Example
         {
             return Go(name, parent).AddComponent<UnityEngine.UI.Image>();
         }
-        // A button with an image, wired to the given call as the scene's onClick would be.
-        public static UnityEngine.UI.Button Button(string name, GameObject parent, Action onClick, string tag = null)
+        // A button with an image, wired as the scene's onClick: the target's public method, with an argument if given.
+        public static UnityEngine.UI.Button Button(string name, GameObject parent, Object target, string method, object argument = null, string tag = null)
         {
             GameObject go = Go(name, parent, tag);
             go.AddComponent<UnityEngine.UI.Image>();
             UnityEngine.UI.Button b = go.AddComponent<UnityEngine.UI.Button>();
-            if (onClick != null) b.onClick.AddListener(() => onClick());
+            if (target != null) b.onClick.AddPersistentListener(target, method, argument);
             return b;
         }
         public static BoxCollider Box(GameObject go, Vector3 size)

@@ -398,11 +398,36 @@ namespace UnityEngine.Events
 {
     public delegate void UnityAction();
     public delegate void UnityAction<T0, T1>(T0 a, T1 b);
+    // Persistent calls (target object and public method name, as a scene stores them) are remapped when the
+    // object holding the event is copied by Instantiate; runtime listeners are kept as they are.
     public class UnityEvent
     {
-        readonly System.Collections.Generic.List<UnityAction> calls = new System.Collections.Generic.List<UnityAction>();
+        internal readonly System.Collections.Generic.List<UnityAction> calls = new System.Collections.Generic.List<UnityAction>();
+        internal readonly System.Collections.Generic.List<System.Tuple<Object, string, object>> persistent = new System.Collections.Generic.List<System.Tuple<Object, string, object>>();
         public void AddListener(UnityAction a) { calls.Add(a); }
+        public void AddPersistentListener(Object target, string method, object argument = null) { persistent.Add(System.Tuple.Create(target, method, argument)); }
         public void RemoveAllListeners() { calls.Clear(); }
-        public void Invoke() { foreach (UnityAction a in calls.ToArray()) a(); }
+        public void Invoke()
+        {
+            foreach (System.Tuple<Object, string, object> p in persistent.ToArray())
+            {
+                if (p.Item1 == null) continue;
+                System.Reflection.MethodInfo m = p.Item1.GetType().GetMethod(p.Item2);
+                try { m.Invoke(p.Item1, p.Item3 == null ? null : new[] { p.Item3 }); }
+                catch (System.Reflection.TargetInvocationException e) { Debug.LogException(e.InnerException); }
+            }
+            foreach (UnityAction a in calls.ToArray()) a();
+        }
+        internal UnityEvent CopyWith(System.Collections.Generic.Dictionary<object, object> map)
+        {
+            UnityEvent e = (UnityEvent)System.Activator.CreateInstance(GetType());
+            e.calls.AddRange(calls);
+            foreach (System.Tuple<Object, string, object> p in persistent)
+            {
+                object t;
+                e.persistent.Add(System.Tuple.Create(map.TryGetValue(p.Item1, out t) ? (Object)t : p.Item1, p.Item2, p.Item3));
+            }
+            return e;
+        }
     }
 }

@@ -341,6 +341,7 @@ namespace UnityEngine
                     object v = f.GetValue(src), m;
                     if (v != null && map.TryGetValue(v, out m)) v = m;
                     else if (v is Material) v = ((Material)v).Clone();
+                    else if (v is Events.UnityEvent) v = ((Events.UnityEvent)v).CopyWith(map);
                     f.SetValue(dst, v);
                 }
         }

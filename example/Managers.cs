@@ -51,7 +51,8 @@ namespace Example
 
             GameObject sound = B.Go("SoundMgr");
             sound.AddComponent<AudioSource>();
-            sound.AddComponent<SoundMgr>().BGMs = new[] { B.Clip("bgm_main"), B.Clip("bgm_ch1"), B.Clip("bgm_ch2"), B.Clip("bgm_ch3"), B.Clip("bgm_ch4") };
+            SoundMgr music = sound.AddComponent<SoundMgr>();
+            music.BGMs = new[] { B.Clip("bgm_main"), B.Clip("bgm_ch1"), B.Clip("bgm_ch2"), B.Clip("bgm_ch3"), B.Clip("bgm_ch4") };
 
             GameObject effects = B.Go("SoundEffectMgr");
             effects.AddComponent<AudioSource>();
@@ -78,6 +79,7 @@ namespace Example
             GameObject elec = B.Go("ElecSound");
             elec.AddComponent<AudioSource>().clip = B.Clip("electric_noise");
             elec.AddComponent<ElectricNoiseCtrl>();
+            music.source_elec = elec;
         }
     }
 }

@@ -124,6 +124,7 @@ namespace Example
             if (go == null) return name + ": not found";
             StringBuilder s = new StringBuilder();
             s.Append(name + ": " + (go.activeInHierarchy ? "active" : "inactive") + " tag=" + go.tag + " pos=" + go.transform.position + " rot=" + go.transform.eulerAngles);
+            if (go.transform is RectTransform) s.Append(" anchored=" + ((RectTransform)go.transform).anchoredPosition);
             foreach (Component c in go.GetComponents<Component>())
             {
                 if (c is Text) s.Append(" | text=\"" + ((Text)c).text + "\" color=" + ((Text)c).color);

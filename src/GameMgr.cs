@@ -220,7 +220,7 @@ public class GameMgr : MonoBehaviour
         }
         if (SceneManager.GetActiveScene().name.Equals("Main"))
         {
-            yield return new WaitForSeconds(0.1f);
+            yield return new WaitForSeconds(0.3f);
         }
         if (SoundMgr.instance != null)
         {

@@ -9,7 +9,8 @@ namespace UnityEngine
     public class Canvas : Behaviour { public RenderMode renderMode; public int sortingOrder; }
     public class CanvasGroup : Component
     {
-        public float alpha = 1f;
+        float a = 1f;
+        public float alpha { get { return a; } set { a = Mathf.Clamp01(value); } }
         public bool interactable = true;
         public bool blocksRaycasts = true;
     }
@@ -47,10 +48,12 @@ namespace UnityEngine.UI
     {
         public class ButtonClickedEvent : UnityEvent { }
         public ButtonClickedEvent onClick = new ButtonClickedEvent();
-        // What a press does: only an interactable, enabled, active button raises onClick.
+        // What a press does: only an interactable, enabled, active button that no CanvasGroup above shuts off raises onClick.
         public bool Press()
         {
             if (!interactable || !isActiveAndEnabled) return false;
+            for (Transform t = transform; t != null; t = t.parent)
+                foreach (CanvasGroup g in t.gameObject.GetComponents<CanvasGroup>()) if (!g.interactable || !g.blocksRaycasts) return false;
             onClick.Invoke();
             return true;
         }

@@ -36,6 +36,7 @@ namespace UnityEngine
         // Clears every object and setting, for a fresh start of the program.
         public static void Reset()
         {
+            foreach (GameObject go in Live()) if (go.transform.parent == null) DestroyNow(go);
             foreach (GameObject go in objects) go.destroyed = true;
             objects.Clear(); pendingWake.Clear(); coroutines.Clear(); destroyQueue.Clear(); invocations.Clear();
             Assets.Clear();

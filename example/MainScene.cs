@@ -114,7 +114,7 @@ namespace Example
             Credit_Central credit = menu.AddComponent<Credit_Central>();
             Button bn = B.Button("StartBtn", menu, start, "FadeOut");
             bn.interactable = false;
-            game.bn = input.bn = bn.gameObject;
+            game.bn = bn.gameObject;
             B.Button("SettingBtn", menu, setting, "FadeOut");
             B.Button("CreditBtn", menu, credit, "FadeOut");
             B.Button("AchievementBtn", menu, gpgs, "OnClickAchievement").gameObject.AddComponent<AchievementBtnCtrl>();

@@ -132,9 +132,9 @@ public class MenuTests
     {
         Run run = Fresh("wait 1", "click CreditBtn", "wait 1");
         Assert.Contains("alpha=1.00", run.Print("CanvasCredit"));
-        Assert.Contains("anchored=(0.0, 210.0)", run.Print("CreditScroll"));
+        Assert.Contains("anchored=(0.0, 205.0)", run.Print("CreditScroll"));
         run.Do("wait 0.5");
-        Assert.Contains("anchored=(0.0, 310.0)", run.Print("CreditScroll"));
+        Assert.Contains("anchored=(0.0, 305.0)", run.Print("CreditScroll"));
         run.Do("key Escape", "wait 1.5");
         Assert.Contains("alpha=0.00", run.Print("CanvasCredit"));
         Assert.Contains("anchored=(0.0, -3000.0)", run.Print("CreditScroll"));

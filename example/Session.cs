@@ -147,6 +147,7 @@ namespace Example
                     s.Append(" | animator triggers=[" + string.Join(",", an.triggers) + "] " + string.Join(" ", an.parameters.Select(kv => kv.Key + "=" + kv.Value)));
                 }
                 else if (c is Light) s.Append(" | light intensity=" + ((Light)c).intensity.ToString("F2"));
+                else if (c is FPSDisplay) s.Append(" | fps label=\"" + GUI.lastLabel + "\"");
                 else if (c is Slider) s.Append(" | slider value=" + ((Slider)c).value.ToString("F2"));
                 else if (c is Behaviour && !(c is MonoBehaviour && ((Behaviour)c).enabled)) s.Append(" | " + c.GetType().Name + " enabled=" + ((Behaviour)c).enabled);
             }

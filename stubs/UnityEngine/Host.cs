@@ -36,7 +36,7 @@ namespace UnityEngine
         // Clears every object and setting, for a fresh start of the program.
         public static void Reset()
         {
-            foreach (GameObject go in objects) go.destroyed = true;
+            foreach (GameObject go in Roots()) DestroyNow(go);
             objects.Clear(); pendingWake.Clear(); coroutines.Clear(); destroyQueue.Clear(); invocations.Clear();
             Assets.Clear();
             pendingScene = -1; pendingAsync = null; loadingAsync = null; QuitRequested = false; frameCount = 0;

@@ -1,0 +1,104 @@
+using System.IO;
+using System.Linq;
+using Example;
+using GooglePlayGames;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class FrontEndTests
+{
+    [Fact]
+    public void LoadMainLoadsGameWhoseMenuLevelSelectAndBackKeyRun()
+    {
+        Run run = new Run("LoadMain").Do("wait 1.7");
+        Assert.StartsWith("LoadingScreen: active", run.Print("LoadingScreen"));
+        run.Do("wait 0.2");
+        Assert.Equal("Game", run.Scene);
+        run.Do("wait 3.5");
+        Assert.Contains("sprite=main_back", run.Print("BackgndImg"));
+        run.Do("click StartBtn", "wait 0.6");
+        Assert.StartsWith("LevelSelectUI: active", run.Print("LevelSelectUI"));
+        run.Do("swipe 900 960 300 960 0.4", "wait 1");
+        Assert.Contains("sprite=chapter2", run.Print("BgCenter"));
+        run.Do("click MenuBtn");
+        Assert.StartsWith("PopupMenuUI: active", run.Print("PopupMenuUI"));
+        run.Do("key Escape");
+        Assert.StartsWith("PopupMenuUI: inactive", run.Print("PopupMenuUI"));
+    }
+
+    [Fact]
+    public void ShortSwipesAndSwipesPastTheFirstChapterKeepTheChapter()
+    {
+        Run run = new Run("Game").Do("wait 3.5", "swipe 300 960 900 960 0.4", "wait 1", "swipe 600 960 400 960 0.4", "wait 1");
+        Assert.Contains("sprite=chapter1", run.Print("BgCenter"));
+        Assert.Contains("rot=(-0.0, 0.0, 0.0)", run.Print("LevelSelectCube"));
+    }
+
+    [Fact]
+    public void UserInfoIsLoggedAndTheFpsOverlayShowsFrameTime()
+    {
+        Run run = new Run("LoadMain").Do("wait 0.1");
+        Assert.Equal(new[] { "\"Player\"", "1", "\"turn\"", "\"push\"", "\"warp\"" }, run.Log.Skip(1));
+        run.Do("wait 4");
+        Assert.Contains("fps label=\"25.0 ms (40 fps)\"", run.Print("FPSDisplay"));
+    }
+
+    [Fact]
+    public void UserInfoWithoutStatusOrSkillsLogsTheNameAndLevelZero()
+    {
+        string folder = Resources.Folder, dir = Directory.CreateTempSubdirectory().FullName;
+        File.WriteAllText(Path.Combine(dir, "user_info.json"), "{\"name\":\"A\"}");
+        Resources.Folder = dir;
+        try { Assert.Equal(new[] { "\"A\"", "0" }, new Run("LoadMain").Do("wait 0.1").Log.Skip(1)); }
+        finally { Resources.Folder = folder; }
+    }
+
+    // GPGSMgr with the achievement and Google Play buttons, as the Main scene holds them.
+    static Run SignInScene(bool accept)
+    {
+        PlayGamesPlatform.SignInAnswer = accept;
+        Run run = new Run("LoadMain");
+        GameObject fx = B.Go("SoundEffectMgr");
+        fx.AddComponent<AudioSource>();
+        fx.AddComponent<SoundEffectMgr>();
+        GPGSMgr gpgs = B.Go("GPGSMgr").AddComponent<GPGSMgr>();
+        B.Button("AchievementBtn", (GameObject)null, gpgs, "OnClickAchievement").gameObject.AddComponent<AchievementBtnCtrl>();
+        B.Button("GooglePlayBtn", (GameObject)null, gpgs, "OnClickGooglePlay");
+        return run.Do("wait 0.1");
+    }
+
+    [Fact]
+    public void SignInEnablesTheAchievementButtonAndTheScreenOpensOnlyWhenSignedIn()
+    {
+        Run run = SignInScene(false).Do("click AchievementBtn", "click GooglePlayBtn");
+        Assert.Contains("interactable=False", run.Print("AchievementBtn"));
+        PlayGamesPlatform.SignInAnswer = true;
+        run.Do("click GooglePlayBtn", "click AchievementBtn");
+        Assert.Equal(new[] { "authenticate: refused", "authenticate: refused", "authenticate: signed in", "show achievements" },
+            PlayGamesPlatform.Instance.Calls);
+        run.Do("click GooglePlayBtn");
+        Assert.Contains("interactable=False", run.Print("AchievementBtn"));
+        Assert.Contains("interactable=True", SignInScene(true).Print("AchievementBtn"));
+    }
+
+    [Fact]
+    public void FallingThroughFirstFreefallingReportsItsAchievementWhileSignedIn()
+    {
+        foreach (bool accept in new[] { false, true })
+        {
+            Run run = SignInScene(accept);
+            GameObject zone = B.Go("FirstFreefalling");
+            B.Box(zone, Vector3.one).isTrigger = true;
+            zone.AddComponent<FirstFreefalling>();
+            GameObject ball = B.Go("Ball", (Transform)null, "BALL");
+            B.Box(ball, Vector3.one * 0.5f);
+            ball.AddComponent<Rigidbody>();
+            ball.transform.position = new Vector3(0f, 3f, 0f);
+            run.Do("wait 0.1");
+            ball.transform.position = Vector3.zero;
+            run.Do("wait 0.1");
+            Assert.Contains("report ACHIEVEMENT_ID_1 100: " + (accept ? "ok" : "not signed in"), PlayGamesPlatform.Instance.Calls);
+        }
+    }
+}

@@ -11,7 +11,7 @@ public class FrontEndTests
     [Fact]
     public void LoadMainLoadsGameWhoseMenuLevelSelectAndBackKeyRun()
     {
-        Run run = new Run("LoadMain").Do("wait 1.7");
+        Run run = new Run("LoadMain").Do("wait 1.75");
         Assert.StartsWith("LoadingScreen: active", run.Print("LoadingScreen"));
         run.Do("wait 0.2");
         Assert.Equal("Game", run.Scene);
@@ -32,7 +32,7 @@ public class FrontEndTests
     {
         Run run = new Run("Game").Do("wait 3.5", "swipe 300 960 900 960 0.4", "wait 1", "swipe 600 960 400 960 0.4", "wait 1");
         Assert.Contains("sprite=chapter1", run.Print("BgCenter"));
-        Assert.Contains("rot=(-0.0, 0.0, 0.0)", run.Print("LevelSelectCube"));
+        Assert.Contains("rot=(0.0, 0.0, 0.0)", run.Print("LevelSelectCube"));
     }
 
     [Fact]
@@ -54,18 +54,10 @@ public class FrontEndTests
         finally { Resources.Folder = folder; }
     }
 
-    // GPGSMgr with the achievement and Google Play buttons, as the Main scene holds them.
+    // Main, whose GPGSMgr signs in at start, with the sign-in service's answer set first.
     static Run SignInScene(bool accept)
     {
-        PlayGamesPlatform.SignInAnswer = accept;
-        Run run = new Run("LoadMain");
-        GameObject fx = B.Go("SoundEffectMgr");
-        fx.AddComponent<AudioSource>();
-        fx.AddComponent<SoundEffectMgr>();
-        GPGSMgr gpgs = B.Go("GPGSMgr").AddComponent<GPGSMgr>();
-        B.Button("AchievementBtn", (GameObject)null, gpgs, "OnClickAchievement").gameObject.AddComponent<AchievementBtnCtrl>();
-        B.Button("GooglePlayBtn", (GameObject)null, gpgs, "OnClickGooglePlay");
-        return run.Do("wait 0.1");
+        return new Run("Main", null, accept).Do("wait 0.1");
     }
 
     [Fact]

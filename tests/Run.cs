@@ -14,8 +14,9 @@ public class Run
     public readonly Session Session;
     public readonly string PrefsDir;
 
-    public Run(string scene = null, string prefsDir = null)
+    public Run(string scene = null, string prefsDir = null, bool signIn = false)
     {
+        GooglePlayGames.PlayGamesPlatform.SignInAnswer = signIn;
         PrefsDir = prefsDir ?? Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid());
         Environment.SetEnvironmentVariable("UNITY_PREFS_DIR", PrefsDir);
         Session = new Session(Log.Add);

@@ -283,7 +283,7 @@ namespace UnityEngine
             Transform t = c.transform;
             Vector3 o = t.InverseTransformPoint(origin), e = t.InverseTransformPoint(origin + dir) - o;
             Vector3 min = c.Center - c.Size * 0.5f, max = c.Center + c.Size * 0.5f;
-            float t0 = 0f, t1 = float.PositiveInfinity; int axis = -1; float sign = 0;
+            float t0 = float.NegativeInfinity, t1 = float.PositiveInfinity; int axis = -1; float sign = 0;
             for (int i = 0; i < 3; i++)
             {
                 if (Mathf.Abs(e[i]) < 1e-9f) { if (o[i] < min[i] || o[i] > max[i]) return false; continue; }
@@ -294,6 +294,8 @@ namespace UnityEngine
                 if (b < t1) t1 = b;
                 if (t0 > t1) return false;
             }
+            // A ray that starts inside a box does not hit it, as in Unity.
+            if (t0 < 0f) return false;
             dist = t0;
             Vector3 ln = Vector3.zero;
             if (axis >= 0) ln[axis] = sign;

@@ -36,7 +36,7 @@ namespace UnityEngine
         // Clears every object and setting, for a fresh start of the program.
         public static void Reset()
         {
-            foreach (GameObject go in objects) go.destroyed = true;
+            foreach (GameObject go in Live()) if (go.transform.parent == null) DestroyNow(go);
             objects.Clear(); pendingWake.Clear(); coroutines.Clear(); destroyQueue.Clear(); invocations.Clear();
             Assets.Clear();
             pendingScene = -1; pendingAsync = null; loadingAsync = null; QuitRequested = false; frameCount = 0;
@@ -189,12 +189,14 @@ namespace UnityEngine
                 WaitForSecondsRealtime wr = y as WaitForSecondsRealtime;
                 if (wr != null) co.resumeAt = Time.realtimeSinceStartup + wr.seconds;
                 co.waitFor = y ?? "frame";
+                co.yieldFrame = frameCount;
                 return;
             }
         }
         static bool Ready(Coroutine co)
         {
             object w = co.waitFor;
+            if (frameCount <= co.yieldFrame) return false;
             if (w is WaitForSeconds) return Time.time >= co.resumeAt - 1e-5f;
             if (w is WaitForSecondsRealtime) return Time.realtimeSinceStartup >= co.resumeAt - 1e-5f;
             if (w is Coroutine) return ((Coroutine)w).done;
@@ -341,6 +343,12 @@ namespace UnityEngine
                     object v = f.GetValue(src), m;
                     if (v != null && map.TryGetValue(v, out m)) v = m;
                     else if (v is Material) v = ((Material)v).Clone();
+                    else if (v is Array && !(v is string))
+                    {
+                        Array arr = (Array)((Array)v).Clone();
+                        for (int i = 0; i < arr.Length; i++) { object e = arr.GetValue(i); if (e != null && map.TryGetValue(e, out m)) arr.SetValue(m, i); }
+                        v = arr;
+                    }
                     else if (v is Events.UnityEvent) v = ((Events.UnityEvent)v).CopyWith(map);
                     f.SetValue(dst, v);
                 }

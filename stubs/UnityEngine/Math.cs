@@ -129,7 +129,7 @@ namespace UnityEngine
             }
             set { this = Euler(value); }
         }
-        static float Wrap(float a) { a %= 360f; if (a < 0) a += 360f; if (a >= 359.9995f) a = 0f; return a; }
+        static float Wrap(float a) { a %= 360f; if (a < 0) a += 360f; if (a >= 359.9995f || a == 0f) a = 0f; return a; }
 
         public static Quaternion Inverse(Quaternion q)
         {

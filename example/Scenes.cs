@@ -11,7 +11,7 @@ namespace Example
         public static readonly string[] BuildList = MakeBuildList();
         public static readonly string[] Tags = {
             "Untagged", "MainCamera", "BACK", "BALL", "CH1", "CH2", "CH3", "CH4", "CUBE", "DONT", "DOWN", "FRONT",
-            "GAMEOVER", "GARBAGE", "GOAL", "LEFT", "LEVELBTN", "LINE", "LINENEW", "MAINCUBE", "MARKING", "MOTHER_PUSH",
+            "GAMEOVER", "GARBAGE", "GOAL", "LEFT", "LEVELBTN", "LINE", "LINENEW", "MAINCUBE", "MARKING", "MOTHER_PUSH", "NEGATIVE",
             "PLATFORM", "PUSH", "PUSH1", "PUSH2", "PUSH3", "PUSH4", "PUSH5", "RIGHT", "START", "TUT2CTRL", "UI", "UP",
             "WARP1_1", "WARP1_2", "WARP2_1", "WARP2_2", "WARP3_1", "WARP3_2",
             "WARP_POS1_1", "WARP_POS1_2", "WARP_POS2_1", "WARP_POS2_2", "WARP_POS3_1", "WARP_POS3_2" };

@@ -18,7 +18,7 @@ namespace Example
             gm.AddComponent<Fading>().fadeOutTexture = B.Texture("black");
             gm.AddComponent<SplashWait>();
             gm.AddComponent<GameMgr>();
-            B.Go("BgEffectCtrl").AddComponent<BgEffectCtrl>();
+            LevelExtras.BgEffects();
         }
 
         static GameObject goalEffect;

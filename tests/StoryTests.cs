@@ -15,6 +15,28 @@ public class StoryTests
         Assert.Equal("Level11", run.Scene);
     }
 
+    [Fact]
+    public void StoryPagesTurnOnTapsAndARestartSkipsThem()
+    {
+        Run run = new Run("Level06").Do("wait 4", "tap 540 300", "wait 0.3", "tap 540 300", "wait 1");
+        Assert.StartsWith("StoryPanel: active", run.Print("StoryPanel"));
+        Assert.Contains("button interactable=False", run.Print("RestartBtn"));
+        run.Do("tap 540 300", "wait 2");
+        Assert.StartsWith("StoryPanel: inactive", run.Print("StoryPanel"));
+        run.Do("click RestartBtn", "wait 1.5");
+        Assert.EndsWith("color=RGBA(0.000, 0.000, 0.000, 0.000)", run.Print("StoryPanel"));
+        Assert.Contains("button interactable=True", run.Print("RestartBtn"));
+    }
+
+    [Fact]
+    public void SpecialChapterIntroPagesThroughOnTaps()
+    {
+        Run run = new Run("Level41").Do("wait 1.5", "tap 540 300", "wait 0.2", "tap 540 300", "wait 0.6");
+        Assert.StartsWith("IntroCanvas: active", run.Print("IntroCanvas"));
+        run.Do("tap 540 300", "wait 0.1");
+        Assert.StartsWith("IntroCanvas: inactive", run.Print("IntroCanvas"));
+    }
+
     // The Ending as Level40's goal loads it, the narration read with two taps (the second also walks her).
     static Run Ending()
     {

@@ -237,7 +237,7 @@ namespace UnityEngine
         public bool isKinematic;
         public bool useGravity = true;
         public Vector3 velocity;
-        public void AddForce(Vector3 f) { velocity += f; }
+        public void AddForce(Vector3 f) { velocity += f * Time.deltaTime; }
     }
 
     public static class Physics
@@ -322,10 +322,11 @@ namespace UnityEngine
                 for (int k = 0; k < 3; k++) { min[k] = Mathf.Min(min[k], p[k]); max[k] = Mathf.Max(max[k], p[k]); }
             }
         }
-        // OnTriggerEnter when a trigger box starts to overlap a box whose object has a Rigidbody.
+        // OnTriggerEnter when a trigger box starts to overlap a box whose object has a Rigidbody, OnCollisionEnter when
+        // such a box starts to overlap another box; a body that is not kinematic falls and rests on the boxes it touches.
         internal static void CheckTriggers()
         {
-            List<Collider> triggers = new List<Collider>(), bodies = new List<Collider>();
+            List<Collider> triggers = new List<Collider>(), bodies = new List<Collider>(), solids = new List<Collider>();
             foreach (GameObject go in Host.Live())
             {
                 if (!go.activeInHierarchy) continue;
@@ -334,20 +335,37 @@ namespace UnityEngine
                     if (!c.enabled) continue;
                     if (c.isTrigger) triggers.Add(c);
                     else if (c.GetComponentInParent<Rigidbody>() != null) bodies.Add(c);
+                    else solids.Add(c);
                 }
             }
             HashSet<KeyValuePair<Collider, Collider>> now = new HashSet<KeyValuePair<Collider, Collider>>();
             foreach (Collider t in triggers)
                 foreach (Collider b in bodies)
                     if (t.gameObject != b.gameObject && Overlap(t, b)) now.Add(new KeyValuePair<Collider, Collider>(t, b));
+            foreach (Collider t in solids)
+                foreach (Collider b in bodies)
+                    if (Overlap(t, b)) now.Add(new KeyValuePair<Collider, Collider>(t, b));
             foreach (KeyValuePair<Collider, Collider> p in now)
-                if (!touching.Contains(p))
+                if (!touching.Contains(p) && !p.Key.isTrigger)
+                {
+                    foreach (Component c in p.Key.gameObject.GetComponents<MonoBehaviour>()) Host.Send(c, "OnCollisionEnter", new Collision { collider = p.Value });
+                    foreach (Component c in p.Value.gameObject.GetComponents<MonoBehaviour>()) Host.Send(c, "OnCollisionEnter", new Collision { collider = p.Key });
+                }
+                else if (!touching.Contains(p))
                 {
                     foreach (Component c in p.Key.gameObject.GetComponents<MonoBehaviour>()) Host.Send(c, "OnTriggerEnter", p.Value);
                     foreach (Component c in p.Value.gameObject.GetComponents<MonoBehaviour>()) Host.Send(c, "OnTriggerEnter", p.Key);
                 }
             touching.Clear();
             foreach (KeyValuePair<Collider, Collider> p in now) touching.Add(p);
+            foreach (Collider b in bodies)
+            {
+                Rigidbody rb = b.GetComponentInParent<Rigidbody>();
+                if (rb.isKinematic) continue;
+                if (solids.Exists(t => now.Contains(new KeyValuePair<Collider, Collider>(t, b)))) { rb.velocity = Vector3.zero; continue; }
+                if (rb.useGravity) rb.velocity += new Vector3(0, -9.81f, 0) * Time.deltaTime;
+                rb.transform.position += rb.velocity * Time.deltaTime;
+            }
         }
     }
 }

@@ -59,7 +59,7 @@ namespace Example
             EndingUI ui = canvas.AddComponent<EndingUI>();
             ui.txtObj1 = B.Text("Text1", canvas).gameObject;
             ui.txtObj2 = B.Text("Text2", canvas).gameObject;
-            B.Button("HomeBtn", canvas, DataMgr.instance, "OpenPausePopup");
+            B.Button("HomeBtn", canvas, DataMgr.instance != null ? DataMgr.instance : Object.FindObjectOfType<DataMgr>(), "OpenPausePopup");
         }
     }
 }

@@ -194,6 +194,11 @@ namespace Example
         // Scenery of each chapter: helpers that turn, face the camera or scroll, and a rock pillar at the side.
         static void Ambience(string name)
         {
+            if (straw == null) Host.BuildAssets(EffectAssets);
+            BgEffectCtrl bg = Host.Roots().Last(r => r.name == "BgEffectCtrl").GetComponent<BgEffectCtrl>();
+            bg.rocks = rocks;
+            bg.straw = straw;
+            bg.thunders = thunders;
             int level = int.Parse(name.Substring(5));
             GameObject scenery = B.Go("Scenery");
             B.Go("Moon", scenery).AddComponent<BillBoard>();
@@ -203,6 +208,12 @@ namespace Example
             GameObject fog = B.Go("Fog", scenery);
             fog.AddComponent<MeshRenderer>();
             fog.AddComponent<ScrollBehaviour>();
+            if (name == "Level13")
+            {
+                GameObject rock = B.Go("Stalactite", scenery);
+                rock.transform.position = Vector3.Lerp(Camera.main.transform.position, GameObject.FindGameObjectWithTag("BALL").transform.position, 0.5f);
+                B.Box(rock, Vector3.one * 0.3f);
+            }
             if (level >= 21 && level <= 30)
             {
                 GameObject light = B.Go("ThunderLight2", scenery);

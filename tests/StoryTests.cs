@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 
 public class StoryTests
@@ -37,11 +36,11 @@ public class StoryTests
         Assert.StartsWith("IntroCanvas: inactive", run.Print("IntroCanvas"));
     }
 
-    // The Ending as Level40's goal loads it, the narration read with two taps (the second also walks her).
+    // Level40's goal turn loads the Ending; the narration is read with two taps (the second also walks her).
     static Run Ending()
     {
-        Run run = new Run("Chapter4_Image").Do("wait 1");
-        SceneManager.LoadScene("Ending");
+        Run run = new Run("Level40").Do("wait 1", "swipe 540 1232 340 1432 0.5", "wait 7");
+        Assert.Equal("Ending", run.Scene);
         return run.Do("wait 3", "tap 540 700", "wait 1", "tap 540 700", "wait 2");
     }
 

@@ -322,6 +322,20 @@ namespace UnityEngine
                 for (int k = 0; k < 3; k++) { min[k] = Mathf.Min(min[k], p[k]); max[k] = Mathf.Max(max[k], p[k]); }
             }
         }
+        // Moves a body that has just run into a box back along its last step to where the two boxes first touch.
+        static void BackToContact(Collider solid, Collider body)
+        {
+            Rigidbody rb = body.GetComponentInParent<Rigidbody>();
+            Vector3 end = rb.transform.position, step = rb.velocity * Time.deltaTime;
+            float lo = 0f, hi = 1f;
+            for (int i = 0; i < 12; i++)
+            {
+                float mid = (lo + hi) * 0.5f;
+                rb.transform.position = end - step * mid;
+                if (Overlap(solid, body)) lo = mid; else hi = mid;
+            }
+            rb.transform.position = end - step * lo;
+        }
         // OnTriggerEnter when a trigger box starts to overlap a box whose object has a Rigidbody, OnCollisionEnter when
         // such a box starts to overlap another box; a body that is not kinematic falls and rests on the boxes it touches.
         internal static void CheckTriggers()
@@ -348,6 +362,7 @@ namespace UnityEngine
             foreach (KeyValuePair<Collider, Collider> p in now)
                 if (!touching.Contains(p) && !p.Key.isTrigger)
                 {
+                    BackToContact(p.Key, p.Value);
                     foreach (Component c in p.Key.gameObject.GetComponents<MonoBehaviour>()) Host.Send(c, "OnCollisionEnter", new Collision { collider = p.Value });
                     foreach (Component c in p.Value.gameObject.GetComponents<MonoBehaviour>()) Host.Send(c, "OnCollisionEnter", new Collision { collider = p.Key });
                 }

@@ -214,11 +214,16 @@ namespace Example
                 rock.transform.position = Vector3.Lerp(Camera.main.transform.position, GameObject.FindGameObjectWithTag("BALL").transform.position, 0.5f);
                 B.Box(rock, Vector3.one * 0.3f);
             }
+            GameObject sky = Canvas("Sky");
+            sky.AddComponent<CanvasGroup>();
+            sky.AddComponent<BackgroundAlpha>();
             if (level >= 21 && level <= 30)
             {
-                GameObject light = B.Go("ThunderLight2", scenery);
-                light.AddComponent<Light>();
-                light.AddComponent<Thunder2>().clip = B.Clip("thunder_far");
+                GameObject far = B.Go("ThunderFar", scenery), near = B.Go("ThunderNear", scenery);
+                far.AddComponent<Light>();
+                far.AddComponent<Thunder2>().clip = B.Clip("thunder_far");
+                near.AddComponent<Light>();
+                near.AddComponent<Thunder3>().clip = B.Clip("thunder_near");
             }
         }
     }

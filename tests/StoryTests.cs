@@ -64,4 +64,74 @@ public class StoryTests
         Assert.StartsWith("ExitHole: inactive", run.Print("ExitHole"));
         Assert.Equal("Ending", run.Scene);
     }
+
+    [Fact]
+    public void ChapterAmbienceDropsRocksOnTheCubeAndPlaysItsMusic()
+    {
+        Random.InitState(1);
+        Run run = new Run("Level03").Do("wait 12");
+        Assert.NotEmpty(GameObject.Find("Cube").GetComponentsInChildren<RockCtrl>());
+        Assert.Contains("clip=bgm_ch1", run.Print("SoundMgr"));
+        run = new Run("Level23").Do("wait 26");
+        Assert.Contains("thunder", run.Print("SoundEffectMgr"));
+        Assert.Contains("clip=bgm_ch3", run.Print("SoundMgr"));
+    }
+
+    [Fact]
+    public void ScenerySetsTheOutlineWhenItHidesTheCharacter()
+    {
+        new Run("Level13").Do("wait 2");
+        Assert.True(AxisMgr.instance.aliceOutline.GetColor("_OutlineColor").a > 0.45f);
+    }
+
+    [Fact]
+    public void FirstTutorialStepsOnlyOnTheAskedSwipe()
+    {
+        Run run = new Run("Level01").Do("wait 4", "tap 540 1700", "wait 1.5", "tap 540 1700", "wait 4", "tap 540 1700", "wait 1", "tap 540 1700", "wait 0.5");
+        string t1 = run.Print("TutText");
+        run.Do("swipe 305 824 305 1124 0.5", "wait 1.5");
+        Assert.Equal(t1, run.Print("TutText"));
+        run.Do("swipe 305 824 605 824 0.5", "wait 2");
+        string t2 = run.Print("TutText");
+        Assert.NotEqual(t1, t2);
+        run.Do("swipe 775 824 475 824 0.5", "wait 2");
+        Assert.NotEqual(t2, run.Print("TutText"));
+        run.Do("swipe 305 824 305 524 0.5", "wait 2");
+        Assert.Contains("triggers=[success]", run.Print("TutCharacter"));
+    }
+
+    [Fact]
+    public void SecondTutorialStepsOnlyOnTheAskedSwipe()
+    {
+        Run run = new Run("Level02").Do("wait 2", "tap 540 1700", "wait 0.5");
+        string t1 = run.Print("TutText");
+        run.Do("swipe 540 1232 340 1032 0.5", "wait 1.5");
+        Assert.Equal(t1, run.Print("TutText"));
+        run.Do("swipe 540 1232 740 1432 0.5", "wait 2");
+        Assert.NotEqual(t1, run.Print("TutText"));
+    }
+
+    [Fact]
+    public void GuideClosesOnATapAndUndoLessonEndsOnUndo()
+    {
+        Run run = new Run("Level04").Do("wait 0.6", "tap 540 1700", "wait 0.5");
+        Assert.StartsWith("GuideCanvas: active", run.Print("GuideCanvas"));
+        run.Do("tap 540 1700", "wait 0.1");
+        Assert.StartsWith("GuideCanvas: inactive", run.Print("GuideCanvas"));
+        run = new Run("Level05").Do("wait 1", "swipe 305 824 605 824 0.5", "wait 2");
+        Assert.Contains("interactable=False", run.Print("HomeBtn"));
+        Assert.DoesNotContain("1.000, 0.000)", run.Print("malpoongseon"));
+        run.Do("click RollbackBtn", "wait 2");
+        Assert.StartsWith("TutPanel: inactive", run.Print("TutPanel"));
+        Assert.Contains("interactable=True", run.Print("HomeBtn"));
+    }
+
+    [Fact]
+    public void ObservationLessonIsSkippedAfterARestart()
+    {
+        Run run = new Run("Level07").Do("wait 2", "doubletap 540 1700", "wait 7", "doubletap 540 1700", "wait 1");
+        Assert.StartsWith("TutPanel: active", run.Print("TutPanel"));
+        run.Do("click RestartBtn", "wait 1.5");
+        Assert.StartsWith("TutPanel: inactive", run.Print("TutPanel"));
+    }
 }

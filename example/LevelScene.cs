@@ -158,10 +158,9 @@ namespace Example
             Tile("Platform", "PLATFORM", cube.transform, C(n - 1, top, 0), Vector3.up, s);
 
             GameObject hazard = B.Go("Hazard", cube);
-            hazard.transform.localPosition = C(2, top, 1);
-            hazard.transform.localScale = Vector3.one * s;
+            hazard.transform.localPosition = C(2, top, 1) + Vector3.right * (s * 0.5f);
+            hazard.transform.localScale = new Vector3(0.1f, 1f, 1f) * s;
             GameObject over = B.Go("Gameover", hazard, "GAMEOVER");
-            over.transform.localPosition = new Vector3(0.5f, 0f, 0f);
             over.AddComponent<MeshCollider>();
             over.AddComponent<MeshRenderer>();
 

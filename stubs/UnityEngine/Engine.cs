@@ -333,7 +333,7 @@ namespace UnityEngine
                 {
                     if (!c.enabled) continue;
                     if (c.isTrigger) triggers.Add(c);
-                    else if (c.GetComponentInParent<Rigidbody>() != null) bodies.Add(c);
+                    if (c.GetComponentInParent<Rigidbody>() != null) bodies.Add(c);
                 }
             }
             HashSet<KeyValuePair<Collider, Collider>> now = new HashSet<KeyValuePair<Collider, Collider>>();

@@ -367,6 +367,9 @@ namespace UnityEngine
             finally { buildingScene = false; }
             Debug.Log("[scene] " + s.name + " (" + index + ")");
             foreach (MonoBehaviour mb in pendingWake.ToArray()) { pendingWake.Remove(mb); Wake(mb); }
+            // Copies that destroy themselves in Awake are gone before any Start, as in Unity.
+            foreach (KeyValuePair<Object, float> kv in destroyQueue.ToArray())
+                if (Time.time >= kv.Value - 1e-5f) { destroyQueue.Remove(kv); DestroyNow(kv.Key); }
             if (loadingAsync != null) { loadingAsync.isDone = true; loadingAsync = null; }
             SceneManager.RaiseLoaded(s);
             foreach (GameObject go in Live())

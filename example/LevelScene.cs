@@ -67,7 +67,7 @@ namespace Example
                 oc.childs[i] = face;
             }
 
-            plats = new[] { Model("plat1_3d", "Mesh"), Model("plat2_3d", "Mesh"), Model("plat3_3d", "Mesh") };
+            plats = new[] { Model("plat_3d", "Mesh"), Model("plat_3d", "Mesh"), Model("plat_3d", "Mesh") };
             push3D = Model("push_3d", "Mesh");
             fixed3D = Model("fixed_3d", "Mesh", 3);
             warp3D = Model("warp_3d", "teleport_thick");
@@ -152,10 +152,10 @@ namespace Example
             GameObject group = B.Go("ALICE_group", B.Go("Model", outline));
             foreach (string g in new[] { "group1", "group2" }) B.Go("Mesh", B.Go(g, group)).AddComponent<SkinnedMeshRenderer>();
 
-            Tile("Platform", "PLATFORM", cube.transform, start, Vector3.down, s);
-            Tile("Platform", "PLATFORM", cube.transform, C(1, top, 0), Vector3.back, s);
-            Tile("Platform", "PLATFORM", cube.transform, C(1, top - 1, 0), Vector3.down, s);
-            Tile("Platform", "PLATFORM", cube.transform, C(n - 1, top, 0), Vector3.up, s);
+            Tile("StartPlatform", "PLATFORM", cube.transform, start, Vector3.down, s);
+            Tile("FrontPlatform", "PLATFORM", cube.transform, C(1, top, 0), Vector3.back, s);
+            Tile("LowerPlatform", "PLATFORM", cube.transform, C(1, top - 1, 0), Vector3.down, s);
+            Tile("WarpPlatform", "PLATFORM", cube.transform, C(n - 1, top, 0), Vector3.up, s);
 
             GameObject hazard = B.Go("Hazard", cube);
             hazard.transform.localPosition = C(2, top, 1) + Vector3.right * (s * 0.5f);

@@ -49,6 +49,8 @@ namespace Example
                     Tap(new Vector2(F(a[1]), F(a[2])), 2);
                     break;
                 case "swipe": Drag(new Vector2(F(a[1]), F(a[2])), new Vector2(F(a[3]), F(a[4])), F(a[5])); break;
+                case "drag": Drag(new Vector2(F(a[1]), F(a[2])), new Vector2(F(a[3]), F(a[4])), F(a[5]), false); break;
+                case "release": Touch(new Vector2(F(a[1]), F(a[2])), Vector2.zero, TouchPhase.Ended, 1); Input.SetTouches(); break;
                 case "hold": Drag(new Vector2(F(a[1]), F(a[2])), new Vector2(F(a[1]), F(a[2])), F(a[3])); break;
                 case "print": output(Describe(line.Substring(6).Trim())); break;
                 case "prefs":
@@ -74,8 +76,8 @@ namespace Example
             Input.SetTouches();
         }
 
-        // A finger put down at `from`, moved evenly to `to` over the given seconds, then lifted.
-        static void Drag(Vector2 from, Vector2 to, float seconds)
+        // A finger put down at `from`, moved evenly to `to` over the given seconds, then lifted unless held.
+        static void Drag(Vector2 from, Vector2 to, float seconds, bool lift = true)
         {
             int n = Math.Max(2, (int)Math.Round(seconds / Host.FrameTime));
             Touch(from, Vector2.zero, TouchPhase.Began, 1);
@@ -87,6 +89,7 @@ namespace Example
                 Touch(p, d, d == Vector2.zero ? TouchPhase.Stationary : TouchPhase.Moved, 1);
                 last = p;
             }
+            if (!lift) { Input.SetTouches(new Touch { fingerId = 0, position = to, deltaTime = Host.FrameTime, tapCount = 1, phase = TouchPhase.Stationary }); return; }
             Touch(to, Vector2.zero, TouchPhase.Ended, 1);
             Input.SetTouches();
         }
@@ -139,7 +142,7 @@ namespace Example
                 else if (c is Renderer)
                 {
                     Renderer r = (Renderer)c;
-                    s.Append(" | renderer enabled=" + r.enabled + " " + string.Join(" ", r.sharedMaterial == null ? new string[0] : r.sharedMaterial.Colors.Select(kv => kv.Key + "=" + kv.Value)));
+                    s.Append(" | renderer enabled=" + r.enabled + (r.sharedMaterial == null ? "" : " material=" + r.sharedMaterial.name) + (r is LineRenderer ? " line=" + ((LineRenderer)r).startColor : "") + " " + string.Join(" ", r.sharedMaterial == null ? new string[0] : r.sharedMaterial.Colors.Select(kv => kv.Key + "=" + kv.Value)));
                 }
                 else if (c is Animator)
                 {

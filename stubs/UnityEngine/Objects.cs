@@ -306,7 +306,13 @@ namespace UnityEngine
         public Quaternion rotation
         {
             get { return parentT == null ? localRotation : parentT.rotation * localRotation; }
-            set { localRotation = parentT == null ? value : Quaternion.Inverse(parentT.rotation) * value; }
+            set
+            {
+                // Unity keeps a transform's rotation normalized; a zero quaternion becomes identity.
+                float m = Mathf.Sqrt(value.x * value.x + value.y * value.y + value.z * value.z + value.w * value.w);
+                value = m < 1e-6f ? Quaternion.identity : new Quaternion(value.x / m, value.y / m, value.z / m, value.w / m);
+                localRotation = parentT == null ? value : Quaternion.Inverse(parentT.rotation) * value;
+            }
         }
         public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
         public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }

@@ -348,8 +348,8 @@ namespace UnityEngine
                 {
                     if (!c.enabled) continue;
                     if (c.isTrigger) triggers.Add(c);
-                    else if (c.GetComponentInParent<Rigidbody>() != null) bodies.Add(c);
-                    else solids.Add(c);
+                    if (c.GetComponentInParent<Rigidbody>() != null) bodies.Add(c);
+                    else if (!c.isTrigger) solids.Add(c);
                 }
             }
             HashSet<KeyValuePair<Collider, Collider>> now = new HashSet<KeyValuePair<Collider, Collider>>();
@@ -358,7 +358,7 @@ namespace UnityEngine
                     if (t.gameObject != b.gameObject && Overlap(t, b)) now.Add(new KeyValuePair<Collider, Collider>(t, b));
             foreach (Collider t in solids)
                 foreach (Collider b in bodies)
-                    if (Overlap(t, b)) now.Add(new KeyValuePair<Collider, Collider>(t, b));
+                    if (!b.isTrigger && Overlap(t, b)) now.Add(new KeyValuePair<Collider, Collider>(t, b));
             foreach (KeyValuePair<Collider, Collider> p in now)
                 if (!touching.Contains(p) && !p.Key.isTrigger)
                 {

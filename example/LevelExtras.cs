@@ -15,6 +15,7 @@ namespace Example
 
         public static void Build(string name)
         {
+            if (straw == null) Host.BuildAssets(EffectAssets);
             if (Array.IndexOf(storyLevels, name) >= 0) Story(name);
             if (name == "Level01") Tutorial1();
             else if (name == "Level02") Tutorial2();
@@ -169,7 +170,6 @@ namespace Example
         // Level07's observation lesson; the controller it leaves behind marks it done for restarts.
         static void Observation()
         {
-            if (straw == null) Host.BuildAssets(EffectAssets);
             GameObject c = Canvas("TutCanvas");
             TutorialCtrl2 t = c.AddComponent<TutorialCtrl2>();
             t.tutController = tutController;
@@ -191,10 +191,10 @@ namespace Example
             intro.continueObj = B.Text("ContinueText", c).gameObject;
         }
 
-        // Scenery of each chapter: helpers that turn, face the camera or scroll, and a rock pillar at the side.
+        // The chapter effect prefabs on the scene's BgEffectCtrl, and scenery: helpers that face the camera, turn or
+        // scroll, a sky, Level13's stalactite between the camera and the character, chapter 3's thunder lights.
         static void Ambience(string name)
         {
-            if (straw == null) Host.BuildAssets(EffectAssets);
             BgEffectCtrl bg = Host.Roots().Last(r => r.name == "BgEffectCtrl").GetComponent<BgEffectCtrl>();
             bg.rocks = rocks;
             bg.straw = straw;

@@ -81,7 +81,7 @@ public class StoryTests
     public void ScenerySetsTheOutlineWhenItHidesTheCharacter()
     {
         new Run("Level13").Do("wait 2");
-        Assert.True(AxisMgr.instance.aliceOutline.GetColor("_OutlineColor").a > 0.45f);
+        Assert.InRange(AxisMgr.instance.aliceOutline.GetColor("_OutlineColor").a, 0.45f, 0.55f);
     }
 
     [Fact]

@@ -16,9 +16,9 @@ public class LevelTests
         Assert.Contains("rot=(330.4, 0.0, 0.0)", run.Print("CubeTarget"));
         run.Do("release 309 600", "wait 1");
         Assert.Contains("rot=(270.0, 0.0, 0.0)", run.Print("Cube"));
-        Assert.Contains("played=[landing_hard,landing_hard,landing_hard,rotate", run.Print("SoundEffectMgr"));
         run.Do("wait 0.5", "swipe 309 900 309 800 0.3", "swipe 540 300 540 20 0.3", "wait 1");
         Assert.Contains("rot=(270.0, 0.0, 0.0)", run.Print("Cube"));
+        Assert.Single(System.Text.RegularExpressions.Regex.Matches(run.Print("SoundEffectMgr"), "rotate"));
     }
 
     [Fact]

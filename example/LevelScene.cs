@@ -5,8 +5,6 @@ using UnityEngine.UI;
 namespace Example
 {
     // A blank placeholder level, the same layout for every level name, with the grid size GameMgr.LevelSize gives.
-    // The character starts on a platform; a turn drops it: front onto a platform (then front into the warp, back
-    // onto a lower platform), right z onto a hazard, left z onto the goal, back onto a push block.
     public static class LevelScene
     {
         static GameObject line, garbage, cubeOutline, leveldots, goalP, warp3D, push3D, fixed3D, blank, thunder, rock;
@@ -17,12 +15,13 @@ namespace Example
         static readonly System.Type[] arrowScripts = { typeof(RotateArrowXR), typeof(RotateArrowXL), typeof(RotateArrowYR), typeof(RotateArrowYL), typeof(RotateArrowZR), typeof(RotateArrowZL) };
 
         static Material M(string name) { return new Material { name = name }; }
-        static GameObject Model(string name, string child, int parts = 1)
+        // A model prefab: a child with a renderer, or with that many parts that have renderers.
+        static GameObject Model(string name, string child, int parts = 0)
         {
             GameObject go = B.Go(name);
             GameObject c = B.Go(child, go);
-            if (parts == 1) c.AddComponent<MeshRenderer>();
-            for (int i = 0; i < parts && parts > 1; i++) B.Go("Part" + i, c).AddComponent<MeshRenderer>();
+            if (parts == 0) c.AddComponent<MeshRenderer>();
+            for (int i = 0; i < parts; i++) B.Go("Part" + i, c).AddComponent<MeshRenderer>();
             return go;
         }
 
@@ -70,8 +69,7 @@ namespace Example
             plats = new[] { Model("plat_3d", "Mesh"), Model("plat_3d", "Mesh"), Model("plat_3d", "Mesh") };
             push3D = Model("push_3d", "Mesh");
             fixed3D = Model("fixed_3d", "Mesh", 3);
-            warp3D = Model("warp_3d", "teleport_thick");
-            B.Go("Mesh", warp3D.transform.GetChild(0)).AddComponent<MeshRenderer>();
+            warp3D = Model("warp_3d", "teleport_thick", 1);
             goalP = B.Go("goal_P");
             for (int i = 0; i < 3; i++) B.Go("Point" + i, goalP);
             leveldots = B.Go("Leveldots");
@@ -152,6 +150,8 @@ namespace Example
             GameObject group = B.Go("ALICE_group", B.Go("Model", outline));
             foreach (string g in new[] { "group1", "group2" }) B.Go("Mesh", B.Go(g, group)).AddComponent<SkinnedMeshRenderer>();
 
+            // From the start a front turn drops the character onto a platform (from there front falls into the warp,
+            // back onto a lower platform), right z onto a hazard, left z onto the goal, back onto a push block.
             Tile("StartPlatform", "PLATFORM", cube.transform, start, Vector3.down, s);
             Tile("FrontPlatform", "PLATFORM", cube.transform, C(1, top, 0), Vector3.back, s);
             Tile("LowerPlatform", "PLATFORM", cube.transform, C(1, top - 1, 0), Vector3.down, s);
@@ -217,7 +217,7 @@ namespace Example
             return go;
         }
 
-        // A warp pad at a cell centre, with its frame on the cell's face along y (frame side) and the water the
+        // A warp pad at a cell centre, with its frame on the cell's face at frameSide along y and the water the
         // scripts switch off.
         static void Warp(string id, GameObject cube, Vector3 at, float frameSide, float s)
         {

@@ -127,6 +127,7 @@ namespace Example
             if (go == null) return name + ": not found";
             StringBuilder s = new StringBuilder();
             s.Append(name + ": " + (go.activeInHierarchy ? "active" : "inactive") + " tag=" + go.tag + " pos=" + go.transform.position + " rot=" + go.transform.eulerAngles);
+            if (go.transform is RectTransform) s.Append(" anchored=" + ((RectTransform)go.transform).anchoredPosition);
             foreach (Component c in go.GetComponents<Component>())
             {
                 if (c is Text) s.Append(" | text=\"" + ((Text)c).text + "\" color=" + ((Text)c).color);
@@ -150,6 +151,7 @@ namespace Example
                     s.Append(" | animator triggers=[" + string.Join(",", an.triggers) + "] " + string.Join(" ", an.parameters.Select(kv => kv.Key + "=" + kv.Value)));
                 }
                 else if (c is Light) s.Append(" | light intensity=" + ((Light)c).intensity.ToString("F2"));
+                else if (c is FPSDisplay) s.Append(" | fps label=\"" + GUI.lastLabel + "\"");
                 else if (c is Slider) s.Append(" | slider value=" + ((Slider)c).value.ToString("F2"));
                 else if (c is Behaviour && !(c is MonoBehaviour && ((Behaviour)c).enabled)) s.Append(" | " + c.GetType().Name + " enabled=" + ((Behaviour)c).enabled);
             }

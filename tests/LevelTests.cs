@@ -42,7 +42,9 @@ public class LevelTests
     {
         Run run = Level().Do(LeftZ, "wait 1");
         Assert.Contains("rotate,goal]", run.Print("SoundEffectMgr"));
-        run.Do("wait 3");
+        run.Do("wait 1");
+        Assert.Contains("Cube: active tag=CUBE pos=(0.0, 1.2, 0.0)", run.Print("Cube"));
+        run.Do("wait 2");
         Assert.Equal("Level04", run.Scene);
         Assert.Equal(7, PlayerPrefs.GetInt("CurrentLevel"));
         Assert.Equal(7, PlayerPrefs.GetInt("HighLevel"));

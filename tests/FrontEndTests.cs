@@ -93,4 +93,15 @@ public class FrontEndTests
             Assert.Contains("report ACHIEVEMENT_ID_1 100: " + (accept ? "ok" : "not signed in"), PlayGamesPlatform.Instance.Calls);
         }
     }
+
+    [Fact]
+    public void ClearingLevel10ReportsItsAchievementOnlyWhileSignedIn()
+    {
+        foreach (bool accept in new[] { false, true })
+        {
+            new Run("Level10", null, accept).Do("wait 1", "swipe 771 750 771 1050 0.3", "wait 6");
+            Assert.Contains("report ACHIEVEMENT_ID_2 100: " + (accept ? "ok" : "not signed in"), PlayGamesPlatform.Instance.Calls);
+            Assert.Equal(accept ? new[] { "ACHIEVEMENT_ID_2" } : new string[0], PlayGamesPlatform.Instance.Unlocked);
+        }
+    }
 }

@@ -89,7 +89,12 @@ namespace UnityEngine
         public static void Log(object message) { if (Sink != null) Sink(message == null ? "Null" : message.ToString()); }
         public static void LogWarning(object message) { Log(message); }
         public static void LogError(object message) { Log("ERROR: " + message); }
-        public static void LogException(Exception e) { Log("EXCEPTION: " + e); }
+        // The exception and the frame it was thrown in, on one line.
+        public static void LogException(Exception e)
+        {
+            string at = e.StackTrace == null ? "" : e.StackTrace.Split('\n')[0].Trim();
+            Log("EXCEPTION: " + e.GetType().Name + ": " + e.Message + " " + at);
+        }
         public static void DrawRay(Vector3 start, Vector3 dir) { }
         public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
         public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration) { }

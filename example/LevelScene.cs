@@ -7,7 +7,7 @@ namespace Example
     // A blank placeholder level, the same layout for every level name, with the grid size GameMgr.LevelSize gives.
     public static class LevelScene
     {
-        static GameObject line, garbage, cubeOutline, leveldots, goalP, warp3D, push3D, fixed3D, blank, thunder, rock;
+        static GameObject line, garbage, cubeOutline, leveldots, goalP, warp3D, push3D, fixed3D, blank;
         static GameObject[] plats;
         static Material mX, mY, mZ, outlineMat, aliceOutline;
         static Material[] arrowMats;
@@ -77,10 +77,6 @@ namespace Example
             GameObject dots = B.Go("Dots", leveldots);
             for (int i = 0; i < 10; i++) B.Image("Dot" + i, dots).sprite = B.Sprite("dot");
             blank = B.Go("Effect");
-            rock = B.Go("Rock");
-            thunder = B.Go("Thunder");
-            thunder.AddComponent<Light>();
-            thunder.AddComponent<Thunder1>();
         }
 
         public static void Build(string name)
@@ -114,10 +110,7 @@ namespace Example
             int n = 4 + (int)game.loadedLevel;
             float s = 1f / n;
 
-            BgEffectCtrl bg = B.Go("BgEffectCtrl").AddComponent<BgEffectCtrl>();
-            bg.rocks = new[] { rock, rock, rock, rock, rock };
-            bg.straw = rock;
-            bg.thunders = new[] { thunder, thunder, thunder };
+            LevelExtras.BgEffects();
 
             GameObject pivot = B.Go("CameraPivot");
             Camera cam = B.Camera();

@@ -8,36 +8,12 @@ namespace Example
     {
         static Material[] chapterImgs;
         static Material side;
-        static GameObject[] rocks, thunders;
-        static GameObject straw;
 
         public static void BuildAssets()
         {
             chapterImgs = new Material[5];
             for (int i = 0; i < 5; i++) chapterImgs[i] = new Material { name = "chapter" + (i + 1) };
             side = new Material { name = "cube_side" };
-            rocks = new GameObject[5];
-            for (int i = 0; i < 5; i++)
-            {
-                rocks[i] = B.Go("Rock" + (i + 1));
-                rocks[i].AddComponent<MeshRenderer>();
-                B.Box(rocks[i], Vector3.one * 0.1f);
-                rocks[i].AddComponent<Rigidbody>();
-                rocks[i].AddComponent<RockCtrl>();
-            }
-            straw = B.Go("Straw");
-            straw.AddComponent<MeshRenderer>();
-            B.Box(straw, Vector3.one * 0.1f);
-            straw.AddComponent<Rigidbody>();
-            straw.AddComponent<StrawCtrl>();
-            thunders = new GameObject[3];
-            for (int i = 0; i < 3; i++)
-            {
-                thunders[i] = B.Go("Thunder" + (i + 1));
-                thunders[i].AddComponent<Light>();
-                Thunder1 t = thunders[i].AddComponent<Thunder1>();
-                t.clip1 = B.Clip("thunder1"); t.clip2 = B.Clip("thunder2"); t.clip3 = B.Clip("thunder3");
-            }
         }
 
         static CanvasGroup Group(string name, GameObject parent, bool shown)
@@ -73,8 +49,7 @@ namespace Example
             game.elecSound = GameObject.Find("ElecSound");
             game.elecClip = B.Clip("electric_spark");
 
-            BgEffectCtrl bg = B.Go("BgEffectCtrl").AddComponent<BgEffectCtrl>();
-            bg.rocks = rocks; bg.straw = straw; bg.thunders = thunders;
+            LevelExtras.BgEffects();
 
             UIMgr ui = B.Go("UIMgr").AddComponent<UIMgr>();
             ui.sprites_vib = new[] { B.Sprite("vibrate_on"), B.Sprite("vibrate_off") };

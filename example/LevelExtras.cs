@@ -114,6 +114,8 @@ namespace Example
                 for (int i = 1; i <= 4; i++) B.Go("fixed" + i).transform.position = new Vector3(-0.75f + 0.5f * (i - 1), 0.7f, 0);
         }
 
+        // Level01's asked turns (right, left, front): the y turns keep her on the start platform, the front turn drops
+        // her one cell onto the exit, which takes the front platform's place.
         static void Tutorial1()
         {
             TutorialCtrl t = Canvas("TutCanvas").AddComponent<TutorialCtrl>();
@@ -129,8 +131,20 @@ namespace Example
             t.continueText.SetActive(false);
             t.overallObj.SetActive(false);
             t.panel.SetActive(false);
+            GameObject.Destroy(ExitAt(1, 90f).Find("FrontPlatform").gameObject);
         }
 
+        // Moves the exit `cells` cells to the front of the start, its goal turned by yaw from the right face.
+        static Transform ExitAt(int cells, float yaw)
+        {
+            Transform cube = GameObject.Find("Cube").transform, exit = cube.Find("Exit");
+            exit.localPosition = cube.Find("Alice").localPosition + Vector3.back * (cube.Find("StartPlatform").localScale.x * cells);
+            exit.localRotation = Quaternion.Euler(0f, yaw, 0f);
+            return cube;
+        }
+
+        // Level02's asked turns (back, front, right z) land her on a platform at the start cell's back face, the start
+        // platform, then the exit at the start cell's right face.
         static void Tutorial2()
         {
             TutorialCtrl1_2 t = Canvas("TutCanvas").AddComponent<TutorialCtrl1_2>();
@@ -144,6 +158,11 @@ namespace Example
             t.overallObj = B.Go("Overall", t.panel);
             t.continueText.SetActive(false);
             t.overallObj.SetActive(false);
+            Transform cube = ExitAt(0, 0f), start = cube.Find("StartPlatform");
+            Transform back = GameObject.Instantiate(start.gameObject, cube).transform;
+            back.name = "BackPlatform";
+            back.localPosition = cube.Find("Alice").localPosition + Vector3.forward * (start.localScale.x * 0.5f);
+            back.localRotation = Quaternion.Euler(0f, -90f, 0f);
         }
 
         // Level04's guide panel: closed by the first tap once control is back.

@@ -98,6 +98,10 @@ public class StoryTests
         Assert.NotEqual(t2, run.Print("TutText"));
         run.Do("swipe 305 824 305 524 0.5", "wait 2");
         Assert.Contains("triggers=[success]", run.Print("TutCharacter"));
+        run.Do("wait 1.5");
+        Assert.Equal(TutorialCtrl.State.overall, TutorialCtrl.instance.state);
+        run.Do("tap 540 1700", "wait 3");
+        Assert.Equal("Level02", run.Scene);
     }
 
     [Fact]
@@ -109,6 +113,10 @@ public class StoryTests
         Assert.Equal(t1, run.Print("TutText"));
         run.Do("swipe 540 1232 740 1432 0.5", "wait 2");
         Assert.NotEqual(t1, run.Print("TutText"));
+        run.Do("swipe 540 1232 340 1032 0.5", "wait 2", "swipe 540 1232 740 1032 0.5", "wait 3.5");
+        Assert.Equal(TutorialCtrl1_2.State.overall, TutorialCtrl1_2.instance.state);
+        run.Do("tap 540 1700", "wait 3");
+        Assert.Equal("Level03", run.Scene);
     }
 
     [Fact]

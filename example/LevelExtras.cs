@@ -210,14 +210,10 @@ namespace Example
             intro.continueObj = B.Text("ContinueText", c).gameObject;
         }
 
-        // The chapter effect prefabs on the scene's BgEffectCtrl, and scenery: helpers that face the camera, turn or
+        // Scenery: helpers that face the camera, turn or
         // scroll, a sky, Level13's stalactite between the camera and the character, chapter 3's thunder lights.
         static void Ambience(string name)
         {
-            BgEffectCtrl bg = Host.Roots().Last(r => r.name == "BgEffectCtrl").GetComponent<BgEffectCtrl>();
-            bg.rocks = rocks;
-            bg.straw = straw;
-            bg.thunders = thunders;
             int level = int.Parse(name.Substring(5));
             GameObject scenery = B.Go("Scenery");
             B.Go("Moon", scenery).AddComponent<BillBoard>();

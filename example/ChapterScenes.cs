@@ -32,6 +32,7 @@ namespace Example
             cam.transform.position = new Vector3(0, 2, -6);
             cam.transform.rotation = Quaternion.Euler(15, 0, 0);
             cam.gameObject.AddComponent<Fading>().fadeOutTexture = B.Texture("black");
+            cam.gameObject.AddComponent<UnityStandardAssets.ImageEffects.Blur>().enabled = false;
             EndingCameraCtrl camCtrl = cam.gameObject.AddComponent<EndingCameraCtrl>();
             camCtrl.left = B.Go("CamLeft");
             camCtrl.left.transform.position = new Vector3(-4, 0, 0);

@@ -145,6 +145,7 @@ namespace Example
 
             // From the start a front turn drops the character onto a platform (from there front falls into the warp,
             // back onto a lower platform), right z onto a hazard, left z onto the goal, back onto a push block.
+            // Below the cube, a trigger reports the first free fall out of it.
             Tile("StartPlatform", "PLATFORM", cube.transform, start, Vector3.down, s);
             Tile("FrontPlatform", "PLATFORM", cube.transform, C(1, top, 0), Vector3.back, s);
             Tile("LowerPlatform", "PLATFORM", cube.transform, C(1, top - 1, 0), Vector3.down, s);
@@ -172,6 +173,11 @@ namespace Example
             push.AddComponent<PushRay>();
             B.Go("Mesh", B.Go("Model", push)).AddComponent<MeshRenderer>();
             B.Go("Push10", push, "PUSH1");
+
+            GameObject freefall = B.Go("FirstFreefalling");
+            freefall.transform.position = new Vector3(0f, -2f, 0f);
+            B.Box(freefall, new Vector3(4f, 0.5f, 4f)).isTrigger = true;
+            freefall.AddComponent<FirstFreefalling>();
 
             Warp("1_1", cube, C(1, n - 1, 0), 0.5f, s);
             Warp("1_2", cube, C(n - 1, top, 0), -0.5f, s);

@@ -75,33 +75,13 @@ public class FrontEndTests
     }
 
     [Fact]
-    public void FallingThroughFirstFreefallingReportsItsAchievementWhileSignedIn()
-    {
-        foreach (bool accept in new[] { false, true })
-        {
-            Run run = SignInScene(accept);
-            GameObject zone = B.Go("FirstFreefalling");
-            B.Box(zone, Vector3.one).isTrigger = true;
-            zone.AddComponent<FirstFreefalling>();
-            GameObject ball = B.Go("Ball", (Transform)null, "BALL");
-            B.Box(ball, Vector3.one * 0.5f);
-            ball.AddComponent<Rigidbody>();
-            ball.transform.position = new Vector3(0f, 3f, 0f);
-            run.Do("wait 0.1");
-            ball.transform.position = Vector3.zero;
-            run.Do("wait 0.1");
-            Assert.Contains("report ACHIEVEMENT_ID_1 100: " + (accept ? "ok" : "not signed in"), PlayGamesPlatform.Instance.Calls);
-        }
-    }
-
-    [Fact]
-    public void ClearingLevel10ReportsItsAchievementOnlyWhileSignedIn()
+    public void ClearingLevel10AndFallingOutReportTheirAchievementsOnlyWhileSignedIn()
     {
         foreach (bool accept in new[] { false, true })
         {
             new Run("Level10", null, accept).Do("wait 1", "swipe 771 750 771 1050 0.3", "wait 6");
             Assert.Contains("report ACHIEVEMENT_ID_2 100: " + (accept ? "ok" : "not signed in"), PlayGamesPlatform.Instance.Calls);
-            Assert.Equal(accept ? new[] { "ACHIEVEMENT_ID_2" } : new string[0], PlayGamesPlatform.Instance.Unlocked);
+            Assert.Equal(accept ? new[] { "ACHIEVEMENT_ID_1", "ACHIEVEMENT_ID_2" } : new string[0], PlayGamesPlatform.Instance.Unlocked);
         }
     }
 }

@@ -119,8 +119,16 @@ namespace Example
         static void Tutorial1()
         {
             TutorialCtrl t = Canvas("TutCanvas").AddComponent<TutorialCtrl>();
-            t.panel = B.Image("TutPanel", t.gameObject).gameObject;
-            t.panel.AddComponent<Level01TutDelay>();
+            GameObject panel = TutorialPanel(t);
+            panel.AddComponent<Level01TutDelay>();
+            panel.SetActive(false);
+            GameObject.Destroy(ExitAt(1, 90f).Find("FrontPlatform").gameObject);
+        }
+
+        // The panel of the first two tutorials, whose controllers hold it under the same field names.
+        static GameObject TutorialPanel(dynamic t)
+        {
+            t.panel = B.Image("TutPanel", ((Component)t).gameObject).gameObject;
             t.tutText = B.Text("TutText", t.panel).gameObject;
             t.continueText = B.Text("ContinueText", t.panel).gameObject;
             t.arrow1 = Animated("Arrow1", t.panel); t.arrow2 = Animated("Arrow2", t.panel); t.arrow3 = Animated("Arrow3", t.panel);
@@ -130,8 +138,7 @@ namespace Example
             t.overallObj = B.Go("Overall", t.panel);
             t.continueText.SetActive(false);
             t.overallObj.SetActive(false);
-            t.panel.SetActive(false);
-            GameObject.Destroy(ExitAt(1, 90f).Find("FrontPlatform").gameObject);
+            return t.panel;
         }
 
         // Moves the exit `cells` cells to the front of the start, its goal turned by yaw from the right face.
@@ -147,17 +154,7 @@ namespace Example
         // platform, then the exit at the start cell's right face.
         static void Tutorial2()
         {
-            TutorialCtrl1_2 t = Canvas("TutCanvas").AddComponent<TutorialCtrl1_2>();
-            t.panel = B.Image("TutPanel", t.gameObject).gameObject;
-            t.tutText = B.Text("TutText", t.panel).gameObject;
-            t.continueText = B.Text("ContinueText", t.panel).gameObject;
-            t.arrow1 = Animated("Arrow1", t.panel); t.arrow2 = Animated("Arrow2", t.panel); t.arrow3 = Animated("Arrow3", t.panel);
-            t.finger = Animated("Finger", t.panel);
-            t.character = Animated("TutCharacter", t.panel);
-            t.typo = Animated("TutTypo", t.panel);
-            t.overallObj = B.Go("Overall", t.panel);
-            t.continueText.SetActive(false);
-            t.overallObj.SetActive(false);
+            TutorialPanel(Canvas("TutCanvas").AddComponent<TutorialCtrl1_2>());
             Transform cube = ExitAt(0, 0f), start = cube.Find("StartPlatform");
             Transform back = GameObject.Instantiate(start.gameObject, cube).transform;
             back.name = "BackPlatform";

@@ -51,7 +51,7 @@ public class StoryTests
         Assert.Contains("footsteps", run.Print("SoundEffectMgr"));
         Assert.Contains("inactive", run.Print("ExitHole"));
         run.Do("tap 540 800", "wait 3");
-        Assert.Contains("active", run.Print("ExitHole"));
+        Assert.StartsWith("ExitHole: active", run.Print("ExitHole"));
         run.Do("wait 2");
         Assert.Equal("Level41", run.Scene);
         Assert.Equal(47, PlayerPrefs.GetInt("HighLevel"));

@@ -134,6 +134,7 @@ namespace Example
             ui.image_music = music.GetComponent<Image>();
             B.Button("SoundEffectBtn", settings, ui, "OnClickSoundEffect").gameObject.AddComponent<SoundEffectBtnCtrl>().sprites = new[] { B.Sprite("sound_on"), B.Sprite("sound_off") };
             ui.image_vib = B.Button("VibrateBtn", settings, ui, "OnClickVibrate").GetComponent<Image>();
+            ui.image_vib.sprite = ui.sprites_vib[0];
             B.Text("LanguageText", B.Button("LanguageBtn", settings, lang, "OnClickLanguage").gameObject);
             B.Button("Back", settings, setting, "FadeIn");
 

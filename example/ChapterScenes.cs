@@ -10,8 +10,7 @@ namespace Example
         {
             Managers.Build();
             B.Camera();
-            GameObject canvas = B.Go("Canvas");
-            canvas.AddComponent<Canvas>();
+            GameObject canvas = B.Canvas("Canvas");
             B.Image("ChapterImage", canvas);
             B.Text("ChapterText", canvas).gameObject.AddComponent<ChapterIntroText>();
             GameObject gm = B.Go("GameManager");
@@ -55,8 +54,7 @@ namespace Example
             B.Go("ExitLight", exit).AddComponent<Light>();
             exit.AddComponent<EndingExitCtrl>();
 
-            GameObject canvas = B.Go("Canvas");
-            canvas.AddComponent<Canvas>();
+            GameObject canvas = B.Canvas("Canvas");
             EndingUI ui = canvas.AddComponent<EndingUI>();
             ui.txtObj1 = B.Text("Text1", canvas).gameObject;
             ui.txtObj2 = B.Text("Text2", canvas).gameObject;

@@ -16,8 +16,7 @@ namespace Example
         static void BuildLoadMain()
         {
             B.Camera();
-            GameObject canvas = B.Go("Canvas");
-            canvas.AddComponent<Canvas>();
+            GameObject canvas = B.Canvas("Canvas");
             GameObject loading = B.Go("LoadingScreen", canvas);
             GameObject bar = B.Go("Bar", loading);
             bar.AddComponent<Slider>();
@@ -60,8 +59,7 @@ namespace Example
             input.cube = cube;
             input.target = target;
 
-            GameObject canvas = B.Go("Canvas");
-            canvas.AddComponent<Canvas>();
+            GameObject canvas = B.Canvas("Canvas");
             B.Image("BackgndImg", canvas);
             R_UIBtnMgr ui = B.Go("UIBtnMgr").AddComponent<R_UIBtnMgr>();
             GameObject mainUI = B.Go("MainUI", canvas, "UI");

@@ -66,13 +66,6 @@ namespace Example
         // A HUD object of the common layout, active or not.
         static GameObject Hud(string name) { return Session.FindAny(name); }
 
-        static GameObject Canvas(string name)
-        {
-            GameObject c = B.Go(name);
-            c.AddComponent<Canvas>();
-            return c;
-        }
-
         static Text Faded(string name, GameObject parent)
         {
             Text t = B.Text(name, parent);
@@ -90,7 +83,7 @@ namespace Example
         // The story pages: the panel fades in over the sunk board and each tap shows the next line.
         static void Story(string name)
         {
-            GameObject canvas = Canvas("StoryCanvas");
+            GameObject canvas = B.Canvas("StoryCanvas");
             StoryMgr story = canvas.AddComponent<StoryMgr>();
             Image panel = B.Image("StoryPanel", canvas);
             panel.color = new Color(0, 0, 0, 0);
@@ -118,7 +111,7 @@ namespace Example
         // her one cell onto the exit, which takes the front platform's place.
         static void Tutorial1()
         {
-            TutorialCtrl t = Canvas("TutCanvas").AddComponent<TutorialCtrl>();
+            TutorialCtrl t = B.Canvas("TutCanvas").AddComponent<TutorialCtrl>();
             GameObject panel = TutorialPanel(t);
             panel.AddComponent<Level01TutDelay>();
             panel.SetActive(false);
@@ -154,7 +147,7 @@ namespace Example
         // platform, then the exit at the start cell's right face.
         static void Tutorial2()
         {
-            TutorialPanel(Canvas("TutCanvas").AddComponent<TutorialCtrl1_2>());
+            TutorialPanel(B.Canvas("TutCanvas").AddComponent<TutorialCtrl1_2>());
             Transform cube = ExitAt(0, 0f), start = cube.Find("StartPlatform");
             Transform back = GameObject.Instantiate(start.gameObject, cube).transform;
             back.name = "BackPlatform";
@@ -165,7 +158,7 @@ namespace Example
         // Level04's guide panel: closed by the first tap once control is back.
         static void Guide()
         {
-            GameObject c = Canvas("GuideCanvas");
+            GameObject c = B.Canvas("GuideCanvas");
             TutPanelCtrl1_4 t = c.AddComponent<TutPanelCtrl1_4>();
             B.Image("TutPanel", c);
             B.Image("TutImage", c);
@@ -176,7 +169,7 @@ namespace Example
         // Level05's undo lesson: the speech bubble over the board until undo is pressed.
         static void Undo()
         {
-            GameObject c = Canvas("TutCanvas");
+            GameObject c = B.Canvas("TutCanvas");
             c.AddComponent<RollbackTutManager>();
             GameObject panel = B.Image("TutPanel", c).gameObject;
             B.Image("malpoongseon", panel);
@@ -186,7 +179,7 @@ namespace Example
         // Level07's observation lesson; the controller it leaves behind marks it done for restarts.
         static void Observation()
         {
-            GameObject c = Canvas("TutCanvas");
+            GameObject c = B.Canvas("TutCanvas");
             TutorialCtrl2 t = c.AddComponent<TutorialCtrl2>();
             t.tutController = tutController;
             t.panel = B.Image("TutPanel", c).gameObject;
@@ -200,7 +193,7 @@ namespace Example
 
         static void SpecialIntro()
         {
-            GameObject c = Canvas("IntroCanvas");
+            GameObject c = B.Canvas("IntroCanvas");
             c.AddComponent<CanvasGroup>();
             IntroSpecialChapter intro = c.AddComponent<IntroSpecialChapter>();
             intro.textObj = B.Text("IntroText", c).gameObject;
@@ -226,7 +219,7 @@ namespace Example
                 rock.transform.position = Vector3.Lerp(Camera.main.transform.position, GameObject.FindGameObjectWithTag("BALL").transform.position, 0.5f);
                 B.Box(rock, Vector3.one * 0.3f);
             }
-            GameObject sky = Canvas("Sky");
+            GameObject sky = B.Canvas("Sky");
             sky.AddComponent<CanvasGroup>();
             sky.AddComponent<BackgroundAlpha>();
             if (level >= 21 && level <= 30)

@@ -72,8 +72,7 @@ namespace Example
             warp3D = Model("warp_3d", "teleport_thick", 1);
             goalP = B.Go("goal_P");
             for (int i = 0; i < 3; i++) B.Go("Point" + i, goalP);
-            leveldots = B.Go("Leveldots");
-            leveldots.AddComponent<Canvas>();
+            leveldots = B.Canvas("Leveldots");
             GameObject dots = B.Go("Dots", leveldots);
             for (int i = 0; i < 10; i++) B.Image("Dot" + i, dots).sprite = B.Sprite("dot");
             blank = B.Go("Effect");
@@ -122,9 +121,7 @@ namespace Example
             cam.gameObject.AddComponent<TransparentRay>();
             pivot.AddComponent<TEST_ROTATION>().target = B.Go("CameraTarget");
             B.Go("Directional Light").AddComponent<Light>().type = LightType.Directional;
-            GameObject playing = B.Go("Playing");
-            playing.AddComponent<Canvas>();
-            B.Image("Background", playing);
+            B.Image("Background", B.Canvas("Playing"));
 
             GameObject cube = B.Go("Cube", (Transform)null, "CUBE", LayerMask.NameToLayer("Cube"));
             CubeCtrl cc = cube.AddComponent<CubeCtrl>();
@@ -186,8 +183,7 @@ namespace Example
             System.Type[] targets = { typeof(TargetForLine_Front), typeof(TargetForLine_Back), typeof(TargetForLine_Left), typeof(TargetForLine_Right), typeof(TargetForLine_Up), typeof(TargetForLine_Down) };
             for (int i = 0; i < 6; i++) B.Go("Target" + markers[i], (Transform)null, markers[i]).AddComponent(targets[i]);
 
-            GameObject canvas = B.Go("Canvas", B.Go("UI", (Transform)null, "UI"));
-            canvas.AddComponent<Canvas>();
+            GameObject canvas = B.Canvas("Canvas", B.Go("UI", (Transform)null, "UI"));
             canvas.AddComponent<CanvasScaler>();
             canvas.AddComponent<CanvasGroup>();
             B.Text("Text", B.Go("Panel", canvas));

@@ -26,14 +26,6 @@ namespace Example
             return g;
         }
 
-        static GameObject Canvas(string name)
-        {
-            GameObject go = B.Go(name);
-            go.AddComponent<RectTransform>();
-            go.AddComponent<Canvas>();
-            return go;
-        }
-
         public static void Build()
         {
             Managers.Build();
@@ -82,7 +74,8 @@ namespace Example
             ray.mainCube = cube;
 
             // The menu: one group that the start, settings and credits buttons fade.
-            GameObject canvas = Canvas("Canvas");
+            GameObject canvas = B.Canvas("Canvas");
+            canvas.AddComponent<RectTransform>();
             GameObject menu = Group("CanvasMenu", canvas, true).gameObject;
             LevelSelect_Central start = menu.AddComponent<LevelSelect_Central>();
             Setting_Central setting = menu.AddComponent<Setting_Central>();

@@ -17,8 +17,7 @@ namespace Example
         // A popup: its animator two levels down with a "Text" child, the question and the Yes/No buttons.
         static GameObject Popup(string name, bool goMain)
         {
-            GameObject root = B.Go(name);
-            root.AddComponent<Canvas>();
+            GameObject root = B.Canvas(name);
             GameObject panel = B.Go("Panel", root);
             GameObject box = B.Go("Box", panel);
             box.AddComponent<Animator>();
@@ -62,8 +61,7 @@ namespace Example
             fx.push_blocked = B.Clip("push_blocked"); fx.fixed_sound = B.Clip("fixed"); fx.rotateSound = B.Clip("rotate");
             fx.endingFootsteps = B.Clip("footsteps");
 
-            GameObject loading = B.Go("LoadingCtrl");
-            loading.AddComponent<Canvas>();
+            GameObject loading = B.Canvas("LoadingCtrl");
             GameObject panel = B.Go("LoadingPanel", loading);
             LoadingCtrl lc = loading.AddComponent<LoadingCtrl>();
             lc.fadeBlack = B.Image("FadeBlack", panel).gameObject;

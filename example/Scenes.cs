@@ -71,6 +71,13 @@ namespace Example
             return Go(name, parent == null ? null : parent.transform, tag, layer);
         }
         public static T Add<T>(GameObject go) where T : Component { return go.AddComponent<T>(); }
+        // An object with a Canvas, as each UI root of a scene is.
+        public static GameObject Canvas(string name, GameObject parent = null)
+        {
+            GameObject go = Go(name, parent);
+            go.AddComponent<Canvas>();
+            return go;
+        }
         public static Sprite Sprite(string name) { return new Sprite { name = name }; }
         public static AudioClip Clip(string name) { return new AudioClip { name = name }; }
         public static Texture2D Texture(string name) { return new Texture2D { name = name }; }

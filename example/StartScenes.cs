@@ -17,8 +17,7 @@ namespace Example
         public static void BuildSplash()
         {
             B.Camera();
-            GameObject canvas = B.Go("Canvas");
-            canvas.AddComponent<Canvas>();
+            GameObject canvas = B.Canvas("Canvas");
             Image logo = B.Image("Logo", canvas);
             GameObject loading = B.Go("LoadingScreen", canvas);
             B.Text("LoadingText", loading, "Loading...");

@@ -327,6 +327,10 @@ namespace UnityEngine
                 for (int k = 0; k < 3; k++) { min[k] = Mathf.Min(min[k], p[k]); max[k] = Mathf.Max(max[k], p[k]); }
             }
         }
+        static void Notify(Collider to, string message, object argument)
+        {
+            foreach (Component c in to.gameObject.GetComponents<MonoBehaviour>()) Host.Send(c, message, argument);
+        }
         // Moves a body that has just run into a box back along its last step to where the two boxes first touch.
         static void BackToContact(Collider solid, Collider body)
         {
@@ -365,17 +369,18 @@ namespace UnityEngine
                 foreach (Collider b in bodies)
                     if (!b.isTrigger && Overlap(t, b)) now.Add(new KeyValuePair<Collider, Collider>(t, b));
             foreach (KeyValuePair<Collider, Collider> p in now)
-                if (!touching.Contains(p) && !p.Key.isTrigger)
+            {
+                if (touching.Contains(p)) continue;
+                if (p.Key.isTrigger)
                 {
-                    BackToContact(p.Key, p.Value);
-                    foreach (Component c in p.Key.gameObject.GetComponents<MonoBehaviour>()) Host.Send(c, "OnCollisionEnter", new Collision { collider = p.Value });
-                    foreach (Component c in p.Value.gameObject.GetComponents<MonoBehaviour>()) Host.Send(c, "OnCollisionEnter", new Collision { collider = p.Key });
+                    Notify(p.Key, "OnTriggerEnter", p.Value);
+                    Notify(p.Value, "OnTriggerEnter", p.Key);
+                    continue;
                 }
-                else if (!touching.Contains(p))
-                {
-                    foreach (Component c in p.Key.gameObject.GetComponents<MonoBehaviour>()) Host.Send(c, "OnTriggerEnter", p.Value);
-                    foreach (Component c in p.Value.gameObject.GetComponents<MonoBehaviour>()) Host.Send(c, "OnTriggerEnter", p.Key);
-                }
+                BackToContact(p.Key, p.Value);
+                Notify(p.Key, "OnCollisionEnter", new Collision { collider = p.Value });
+                Notify(p.Value, "OnCollisionEnter", new Collision { collider = p.Key });
+            }
             touching.Clear();
             foreach (KeyValuePair<Collider, Collider> p in now) touching.Add(p);
             foreach (Collider b in bodies)
@@ -415,10 +420,14 @@ namespace UnityEngine.SceneManagement
             if (i < 0) throw new ArgumentException("Scene '" + name + "' is not in the build list");
             return i;
         }
+        static void CheckIndex(int index)
+        {
+            if (index < 0 || index >= Host.BuildList.Length) throw new ArgumentException("Scene index " + index + " is not in the build list");
+        }
         public static void LoadScene(string name) { LoadScene(IndexOf(name)); }
         public static void LoadScene(int index)
         {
-            if (index < 0 || index >= Host.BuildList.Length) throw new ArgumentException("Scene index " + index + " is not in the build list");
+            CheckIndex(index);
             Host.pendingScene = index;
         }
         public static void LoadScene(string name, LoadSceneMode mode) { LoadScene(name); }
@@ -426,7 +435,7 @@ namespace UnityEngine.SceneManagement
         public static AsyncOperation LoadSceneAsync(string name, LoadSceneMode mode) { return LoadSceneAsync(IndexOf(name)); }
         public static AsyncOperation LoadSceneAsync(int index)
         {
-            if (index < 0 || index >= Host.BuildList.Length) throw new ArgumentException("Scene index " + index + " is not in the build list");
+            CheckIndex(index);
             AsyncOperation op = new AsyncOperation { sceneIndex = index };
             Host.pendingAsync = op;
             return op;

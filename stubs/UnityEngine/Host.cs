@@ -261,6 +261,12 @@ namespace UnityEngine
             Component comp = obj as Component;
             if (comp != null) { DestroyComponent(comp); comp.go.components.Remove(comp); }
         }
+        // Destroys what Destroy queued for this time or earlier.
+        static void FlushDestroyed()
+        {
+            foreach (KeyValuePair<Object, float> kv in destroyQueue.ToArray())
+                if (Time.time >= kv.Value - 1e-5f) { destroyQueue.Remove(kv); DestroyNow(kv.Key); }
+        }
         static void DestroyComponent(Component c)
         {
             if (c.destroyed) return;
@@ -295,9 +301,7 @@ namespace UnityEngine
             if (pos.HasValue) copy.transform.position = pos.Value;
             if (rot.HasValue) copy.transform.rotation = rot.Value;
             if (!wasBuilding)
-                foreach (object o in map.Values) { MonoBehaviour mb = o as MonoBehaviour; if (mb != null) pendingWake.Remove(mb); }
-            if (!wasBuilding)
-                foreach (object o in map.Values) { MonoBehaviour mb = o as MonoBehaviour; if (mb != null) Wake(mb); }
+                foreach (object o in map.Values) { MonoBehaviour mb = o as MonoBehaviour; if (mb != null) { pendingWake.Remove(mb); Wake(mb); } }
             return original is Component ? (Object)map[original] : copy;
         }
         static GameObject CopyTree(GameObject src, Dictionary<object, object> map)
@@ -368,8 +372,7 @@ namespace UnityEngine
             Debug.Log("[scene] " + s.name + " (" + index + ")");
             foreach (MonoBehaviour mb in pendingWake.ToArray()) { pendingWake.Remove(mb); Wake(mb); }
             // Copies that destroy themselves in Awake are gone before any Start, as in Unity.
-            foreach (KeyValuePair<Object, float> kv in destroyQueue.ToArray())
-                if (Time.time >= kv.Value - 1e-5f) { destroyQueue.Remove(kv); DestroyNow(kv.Key); }
+            FlushDestroyed();
             if (loadingAsync != null) { loadingAsync.isDone = true; loadingAsync = null; }
             SceneManager.RaiseLoaded(s);
             foreach (GameObject go in Live())
@@ -395,8 +398,7 @@ namespace UnityEngine
             foreach (MonoBehaviour mb in live) if (mb.isActiveAndEnabled && mb.started) Send(mb, "LateUpdate");
             foreach (MonoBehaviour mb in live) if (mb.isActiveAndEnabled && mb.started) Send(mb, "OnGUI");
             RunCoroutines(true);
-            foreach (KeyValuePair<Object, float> kv in destroyQueue.ToArray())
-                if (Time.time >= kv.Value - 1e-5f) { destroyQueue.Remove(kv); DestroyNow(kv.Key); }
+            FlushDestroyed();
             if (pendingScene >= 0) { int i = pendingScene; pendingScene = -1; LoadSceneNow(i); }
             Input.EndFrame();
             frameCount++;

@@ -968,12 +968,12 @@ public class BallCtrl : MonoBehaviour
     private void Goal()
     {
         // Levels 10 to 50 play the camera drop and shake. Goal runs every frame while playGoal is
-        // set, so LookAtHer is started again each frame too.
-        if ((SceneManager.GetActiveScene().name.Equals("Level10")) ||
+        // set, so LookAtHer is started only on the first call, before the latch below is cleared.
+        if (onetimeNextDelay && ((SceneManager.GetActiveScene().name.Equals("Level10")) ||
             (SceneManager.GetActiveScene().name.Equals("Level20")) ||
             (SceneManager.GetActiveScene().name.Equals("Level30")) ||
             (SceneManager.GetActiveScene().name.Equals("Level40")) ||
-            (SceneManager.GetActiveScene().name.Equals("Level50")))
+            (SceneManager.GetActiveScene().name.Equals("Level50"))))
             StartCoroutine(LookAtHer());
         GameMgr.instance.controllable = false;
         if (SoundEffectMgr.instance.soundEffectOnFlag && trigger4)

@@ -182,8 +182,9 @@ public class LevelTests
     }
 
     [Fact]
-    public void TheGoalOfLevel40LoadsTheEndingAndOfLevel50Main()
+    public void ChapterEndGoalsDropTheCameraOnceThenLevel40LoadsTheEndingAndLevel50Main()
     {
+        Assert.Contains("pos=(4.0, 4.0, -4.0)", Level("Level10").Do(LeftZ, "wait 1.3").Print("Main Camera"));
         Assert.Equal("Ending", Level("Level40").Do(LeftZ, "wait 7").Scene);
         Assert.Equal("Main", Level("Level50").Do(LeftZ, "wait 7").Scene);
     }

@@ -122,6 +122,7 @@ public class R_LevelSelectInput : MonoBehaviour {
 				holdTouch=true;
 				imgChangeOK=false;
 				firstPos=new Vector2(t.position.x,t.position.y);
+				touchLength=0f;
 				speed=15;
 				curCh=(int)R_LevelSelectMgr.instance.curChapter;
 				tmpTargetRot=target.transform.rotation;

@@ -28,11 +28,13 @@ public class FrontEndTests
     }
 
     [Fact]
-    public void ShortSwipesAndSwipesPastTheFirstChapterKeepTheChapter()
+    public void ShortSwipesTapsAndSwipesPastTheFirstChapterKeepTheChapter()
     {
         Run run = new Run("Game").Do("wait 3.5", "swipe 300 960 900 960 0.4", "wait 1", "swipe 600 960 400 960 0.4", "wait 1");
         Assert.Contains("sprite=chapter1", run.Print("BgCenter"));
         Assert.Contains("rot=(0.0, 0.0, 0.0)", run.Print("LevelSelectCube"));
+        run.Do("swipe 900 960 300 960 0.4", "wait 1", "tap 540 960", "wait 1");
+        Assert.Contains("sprite=chapter2", run.Print("BgCenter"));
     }
 
     [Fact]

@@ -19,11 +19,11 @@ public class LookAtCameraBehaviour : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // Skips the frame when no camera is current.
-        if (Camera.current == null)
+        // Skips the frame when there is no main camera.
+        if (Camera.main == null)
             return;
         
         // Looks at a point level with this object, so it turns only about the vertical axis.
-        transform.LookAt(new Vector3(Camera.current.transform.position.x, transform.position.y, Camera.current.transform.position.z));
+        transform.LookAt(new Vector3(Camera.main.transform.position.x, transform.position.y, Camera.main.transform.position.z));
     }
 }

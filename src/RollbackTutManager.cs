@@ -154,11 +154,12 @@ public class RollbackTutManager : MonoBehaviour
         while (malpoongseon.color.a < 1f)
         {
             var alpha = malpoongseon.color.a;
-            // Adds 1/50 alpha per frame, so the bubble is fully opaque after 50 frames, about 0.8
-            // s at 60 fps.
+            // Adds 1/50 alpha per frame, so the bubble and its text are fully opaque after 50
+            // frames, about 0.8 s at 60 fps.
             alpha += (1f / 50f);
             
             malpoongseon.color = new Color(1f, 1f, 1f, alpha);
+            tutText.color = new Color(1f, 1f, 1f, alpha);
             yield return null;
         }
     }

@@ -166,7 +166,7 @@ public class StoryMgr : MonoBehaviour
             // frame.
             waitForFallingFlag2 = true;
             if (SceneManager.GetActiveScene().name.Equals("Level36"))
-                waitForFallingFlag3 = true;
+                waitForFallingFlag3 = false;
         }
     }
 

@@ -17,7 +17,7 @@ public class StoryTests
     [Fact]
     public void StoryPagesTurnOnTapsAndARestartSkipsThem()
     {
-        Run run = new Run("Level06").Do("wait 4", "tap 540 300", "wait 0.3", "tap 540 300", "wait 1");
+        Run run = new Run("Level36").Do("wait 4", "tap 540 300", "wait 0.3", "tap 540 300", "wait 1", "tap 540 300", "wait 1");
         Assert.StartsWith("StoryPanel: active", run.Print("StoryPanel"));
         Assert.Contains("button interactable=False", run.Print("RestartBtn"));
         run.Do("tap 540 300", "wait 2");
@@ -25,6 +25,8 @@ public class StoryTests
         run.Do("click RestartBtn", "wait 1.5");
         Assert.EndsWith("color=RGBA(0.000, 0.000, 0.000, 0.000)", run.Print("StoryPanel"));
         Assert.Contains("button interactable=True", run.Print("RestartBtn"));
+        run.Do("tap 540 300", "wait 1.5");
+        Assert.EndsWith("1.000, 0.000)", run.Print("StoryText3"));
     }
 
     [Fact]
@@ -78,9 +80,10 @@ public class StoryTests
     }
 
     [Fact]
-    public void ScenerySetsTheOutlineWhenItHidesTheCharacter()
+    public void SceneryFacesTheCameraAndSetsTheOutlineWhenItHidesTheCharacter()
     {
-        new Run("Level13").Do("wait 2");
+        Run run = new Run("Level13").Do("wait 2");
+        Assert.Contains("rot=(0.0, 135.0, 0.0)", run.Print("Sign"));
         Assert.InRange(AxisMgr.instance.aliceOutline.GetColor("_OutlineColor").a, 0.45f, 0.55f);
     }
 
@@ -129,6 +132,7 @@ public class StoryTests
         run = new Run("Level05").Do("wait 1", "swipe 305 824 605 824 0.5", "wait 2");
         Assert.Contains("interactable=False", run.Print("HomeBtn"));
         Assert.DoesNotContain("1.000, 0.000)", run.Print("malpoongseon"));
+        Assert.DoesNotContain("1.000, 0.000)", run.Print("rollbackText"));
         run.Do("click RollbackBtn", "wait 2");
         Assert.StartsWith("TutPanel: inactive", run.Print("TutPanel"));
         Assert.Contains("interactable=True", run.Print("HomeBtn"));

@@ -158,7 +158,8 @@ namespace UnityEngine
                 return null;
             }
         }
-        public static Camera current { get { return main; } }
+        // The camera being rendered; nothing is rendered here, so it is always null, as in Unity's Update.
+        public static Camera current { get { return null; } }
         public static Camera[] allCameras
         {
             get

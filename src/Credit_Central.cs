@@ -78,6 +78,8 @@ public class Credit_Central : MonoBehaviour {
             canvasGroup.alpha += Time.deltaTime * 2f;
             yield return null;
         }
+        if (creditFlag)
+            yield break;
 
         // Raycasts come back only after the fade ends, which stops taps on a menu that is still
         // half visible.

@@ -28,6 +28,7 @@ public class Level110_Central : MonoBehaviour {
 		// transitions.
 		cg.interactable = false;
 		cg.blocksRaycasts = false;
+		StopAllCoroutines ();
 		StartCoroutine (DoFadeOut ());
 		Level110_Me.instance.In ();
 
@@ -39,6 +40,7 @@ public class Level110_Central : MonoBehaviour {
 		cg.interactable = true;
 		cg.blocksRaycasts = true; 
 		Level110_Me.instance.Out ();
+		StopAllCoroutines ();
 		StartCoroutine (DoFadeIn ());
 	}
 

@@ -26,6 +26,7 @@ public class Level1120_Central : MonoBehaviour {
 		// Input is disabled immediately so the button cannot be pressed again mid-fade.
 		cg.interactable = false;
 		cg.blocksRaycasts = false;
+		StopAllCoroutines ();
 		StartCoroutine (DoFadeOut ());
 		Level1120_Me.instance.In ();
 	}
@@ -36,6 +37,7 @@ public class Level1120_Central : MonoBehaviour {
 		cg.interactable = true;
 		cg.blocksRaycasts = true; 
 		Level1120_Me.instance.Out ();
+		StopAllCoroutines ();
 		StartCoroutine (DoFadeIn ());
 	}
 

@@ -26,6 +26,7 @@ public class Level2130_Central : MonoBehaviour {
 		// Blocking input before the fade starts prevents double presses.
 		cg.interactable = false;
 		cg.blocksRaycasts = false;
+		StopAllCoroutines ();
 		StartCoroutine (DoFadeOut ());
 		Level2130_Me.instance.In ();
 	}
@@ -36,6 +37,7 @@ public class Level2130_Central : MonoBehaviour {
 		cg.interactable = true;
 		cg.blocksRaycasts = true; 
 		Level2130_Me.instance.Out ();
+		StopAllCoroutines ();
 		StartCoroutine (DoFadeIn ());
 	}
 

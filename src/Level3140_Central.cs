@@ -26,6 +26,7 @@ public class Level3140_Central : MonoBehaviour {
 		// Input is cut before fading so the press cannot repeat.
 		cg.interactable = false;
 		cg.blocksRaycasts = false;
+		StopAllCoroutines ();
 		StartCoroutine (DoFadeOut ());
 		Level3140_Me.instance.In ();
 	}
@@ -36,6 +37,7 @@ public class Level3140_Central : MonoBehaviour {
 		cg.interactable = true;
 		cg.blocksRaycasts = true; 
 		Level3140_Me.instance.Out ();
+		StopAllCoroutines ();
 		StartCoroutine (DoFadeIn ());
 	}
 

@@ -25,6 +25,7 @@ public class Level4150_Central : MonoBehaviour {
 		// Disabled immediately so repeated taps cannot start parallel coroutines.
 		cg.interactable = false;
 		cg.blocksRaycasts = false;
+		StopAllCoroutines ();
 		StartCoroutine (DoFadeOut ());
 		Level4150_Me.instance.In ();
 	}
@@ -35,6 +36,7 @@ public class Level4150_Central : MonoBehaviour {
 		cg.interactable = true;
 		cg.blocksRaycasts = true; 
 		Level4150_Me.instance.Out ();
+		StopAllCoroutines ();
 		StartCoroutine (DoFadeIn ());
 
 	}

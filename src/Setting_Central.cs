@@ -65,8 +65,10 @@ public class Setting_Central : MonoBehaviour {
 			canvasGroup.alpha += Time.deltaTime * 2.0f;
 			yield return null;
 		}
+		// Settings reopened before the button came back: it stays hidden and the state is left to them.
+		if (settingFlag)
+			yield break;
 		canvasGroup.blocksRaycasts = true;
-		// State returns to main even if the loop ended early because settings were reopened.
 		DataMgr.instance.gameState = DataMgr.GameState.main;
 		yield return null;
 	}

@@ -51,7 +51,9 @@ public class Setting_Me : MonoBehaviour {
 			canvasGroup.alpha += Time.deltaTime * 2.0f;
 			yield return null;
 		}
-		// Set even if the loop stopped early because settingFlag was cleared.
+		// Settings closed again before the panel came in: it stays hidden and takes no input.
+		if (!Setting_Central.instance.settingFlag)
+			yield break;
 		DataMgr.instance.gameState = DataMgr.GameState.setting;
 		canvas.interactable = true;
 		canvas.blocksRaycasts = true;

@@ -39,8 +39,16 @@ public class StrawCtrl : MonoBehaviour
         float x = Random.Range(-1f, 1f);
         float z = Random.Range(-1f, 1f);
         tr.position = new Vector3(x, 2, z);
-        // Deactivating it stops this coroutine too, so nothing here turns it back on.
+        // Deactivating it stops this coroutine too; BgEffectCtrl turns it back on and OnEnable
+        // starts the check again.
         gameObject.SetActive(false);
+    }
+
+    void OnEnable()
+    {
+        // tr is still unset on the first enable, where Start starts the check.
+        if (tr != null)
+            StartCoroutine(CheckPosition());
     }
 
     void OnCollisionEnter(Collision col)
@@ -55,6 +63,9 @@ public class StrawCtrl : MonoBehaviour
 
     void OnCollisionExit(Collision col)
     {
+        // Only leaving the cube lets it go; other contacts ending leave it riding along.
+        if (!col.transform.tag.Equals("CUBE"))
+            return;
         animFlag = true;
         tr.parent = null;
     }

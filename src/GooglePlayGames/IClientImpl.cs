@@ -21,11 +21,11 @@ namespace GooglePlayGames
         /// <summary>
         /// apiClient is a native handle; gravity sets where the service's popups appear.
         /// </summary>
-        void SetGravityForPopups(System.IntPtr apiClient, Gravity gravity);
+        void SetGravityForPopups(IntPtr apiClient, Gravity gravity);
 
         /// <summary>
         /// The result comes back through the callback, together with a status code.
         /// </summary>
-        void GetPlayerStats(System.IntPtr apiClientPtr, Action<CommonStatusCodes, PlayerStats> callback);
+        void GetPlayerStats(IntPtr apiClientPtr, Action<CommonStatusCodes, PlayerStats> callback);
     }
 }

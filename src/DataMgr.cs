@@ -68,7 +68,7 @@ public class DataMgr : MonoBehaviour
     void Awake()
     {
         Application.targetFrameRate = 40;
-        Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
 
         int tmpWidth = Screen.width;
 
@@ -306,7 +306,7 @@ public class DataMgr : MonoBehaviour
             MainInputCtrl.instance.MainCubeRotateSet((int)lastPlayChapter);
 
             Text language_text = GameObject.Find("LanguageText").GetComponent<Text>();
-            if ((int)language == (int)SelectedLanguage.korean)
+            if (language == SelectedLanguage.korean)
             {
                 language_text.text = st.language_KR;
             }

@@ -9,7 +9,7 @@ public class GameMgr : MonoBehaviour
 {
     public static GameMgr instance = null;
 
-    public int iniCount = new int();
+    public int iniCount = 0;
     public bool nextLevelFlag, gameOverFlag, isRollbackFlag;
     [HideInInspector]
     public LoadedLevel loadedLevel;
@@ -66,7 +66,7 @@ public class GameMgr : MonoBehaviour
     public GameObject linePrefab;
     GameObject prefab_axis, A_XR, A_XL, A_YR, A_YL, A_ZR, A_ZL;
     public List<GameObject> arrowObjList = new List<GameObject>();
-    UnityEngine.Vector2 pos, rayPos;
+    Vector2 pos, rayPos;
     Ray ray;
     RaycastHit hit;
     public GameObject cubeOutline,
@@ -1051,11 +1051,11 @@ public class GameMgr : MonoBehaviour
             int whichChapter = curLevelNumber % 10;
             if (whichChapter != 0)
             {
-                AxisMgr.instance.dots[whichChapter - 1].GetComponent<UnityEngine.UI.Image>().sprite = AxisMgr.instance.bigDot;
+                AxisMgr.instance.dots[whichChapter - 1].GetComponent<Image>().sprite = AxisMgr.instance.bigDot;
             }
             else
             {
-                AxisMgr.instance.dots[9].GetComponent<UnityEngine.UI.Image>().sprite = AxisMgr.instance.bigDot;
+                AxisMgr.instance.dots[9].GetComponent<Image>().sprite = AxisMgr.instance.bigDot;
             }
         }
 
@@ -1284,7 +1284,7 @@ public class GameMgr : MonoBehaviour
         TEST_ROTATION.initInput2 -= InitInputFunc2;
     }
 
-    private void InitInputFunc(UnityEngine.Vector2 v)
+    private void InitInputFunc(Vector2 v)
     {
         if (cubeOutline != null)
         {
@@ -1297,7 +1297,7 @@ public class GameMgr : MonoBehaviour
     /// Resets the swipe origin to the given point and raises a rotation cancel. OnCancelRot must
     /// have a subscriber, and cubeOutline must already exist.
     /// </summary>
-    private void InitInputFunc2(UnityEngine.Vector2 v)
+    private void InitInputFunc2(Vector2 v)
     {
         cubeOutline.SetActive(true);
         TurnObservation = false;
@@ -3751,7 +3751,7 @@ public class GameMgr : MonoBehaviour
         if (gameOverFlag && !CubeCtrl.instance.isRotating)
         {
             var go = GameObject.Find("Canvas");
-            go.GetComponent<UnityEngine.Canvas>().enabled = false;
+            go.GetComponent<Canvas>().enabled = false;
             gameOverFlag = false;
             RestartLevel();
         }

@@ -90,7 +90,7 @@ public class LineCtrl : MonoBehaviour {
 								// Only one copy is in flight at a time. The loop below waits until
 								// MoveLine sets nextOutline, and each copy starts at the
 								// character's current pose.
-								GameObject outlineCopy = (GameObject)Instantiate (outline, BallCtrl.instance.transform.position, BallCtrl.instance.transform.rotation);
+								GameObject outlineCopy = Instantiate (outline, BallCtrl.instance.transform.position, BallCtrl.instance.transform.rotation);
 								outlineCopy.GetComponent<Animator> ().enabled = false;
 								// Scales the copy by the character's x scale, so a resized
 								// character gets a copy of matching size. The scale is assumed to
@@ -497,7 +497,7 @@ public class LineCtrl : MonoBehaviour {
 	{
 		// Copies spawn only when the line is longer than a threshold that depends on the level
 		// size. Sizes not listed leave isOK as it was.
-		if ((int)GameMgr.instance.loadedLevel == 0) {
+		if (GameMgr.instance.loadedLevel == GameMgr.LoadedLevel.size4) {
 			if (dis > 0.17f) {
 					isOK = true;
 			} else {

@@ -5,11 +5,6 @@ using UnityEngine;
 [RequireComponent(typeof(Transform))]
 public class LookAtCameraBehaviour : MonoBehaviour
 {
-    public LookAtCameraBehaviour()
-    {
-
-    }
-
     // Use this for initialization
     void Start()
     {

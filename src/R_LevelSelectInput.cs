@@ -138,12 +138,12 @@ public class R_LevelSelectInput : MonoBehaviour {
 
 				// Swiping left moves to the next chapter, so it is blocked on the last one.
 				// Swiping right is blocked on the first.
-				if(dist<0 && curCh!=4){	//moving left
+				if(dist<0 && curCh!=(int)R_LevelSelectMgr.CurrentChapter.lastCh){	//moving left
 					dir=-1;
 					target.transform.rotation=Quaternion.Euler(calculateLerp(leftVec,-distRatio))*tmpTargetRot;
 					BgAlphaCtrl(dir,distRatio);
 				}
-				else if(dist>0 && curCh!=0){	// moving right
+				else if(dist>0 && curCh!=(int)R_LevelSelectMgr.CurrentChapter.ch1){	// moving right
 					dir=1;
 					target.transform.rotation=Quaternion.Euler(calculateLerp(rightVec,distRatio))*tmpTargetRot;
 					BgAlphaCtrl(dir, distRatio);
@@ -159,14 +159,14 @@ public class R_LevelSelectInput : MonoBehaviour {
 				if(touchLength>w/4){	// success case
 					if(dir>0){
 						target.transform.rotation=Quaternion.Euler(rightVec)*tmpTargetRot;
-						if(curCh>0){
+						if(curCh>(int)R_LevelSelectMgr.CurrentChapter.ch1){
 							curCh--;
 							OnRotate(curCh);
 						}
 					}
 					else if(dir < 0){	// apply moving to the left
 						target.transform.rotation=Quaternion.Euler(leftVec)*tmpTargetRot;
-						if(curCh<4){
+						if(curCh<(int)R_LevelSelectMgr.CurrentChapter.lastCh){
 							curCh++;
 							OnRotate(curCh);
 						}

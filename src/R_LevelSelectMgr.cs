@@ -183,11 +183,11 @@ public class R_LevelSelectMgr : MonoBehaviour {
 	void ShootRay(){
 		int curCh=(int)curChapter;
 		// Face transforms are refreshed only for sides that need a neighbour board.
-		if(Physics.Raycast(hitLeftPosFrom,lengthLeft,out hitLeft,0.75f) && curCh>0){
+		if(Physics.Raycast(hitLeftPosFrom,lengthLeft,out hitLeft,0.75f) && curCh>(int)CurrentChapter.ch1){
 			boardPosLeft=hitLeft.transform;
 		}
 
-		if(Physics.Raycast(hitRightPosFrom,lengthRight,out hitRight,0.75f) && curCh<4){
+		if(Physics.Raycast(hitRightPosFrom,lengthRight,out hitRight,0.75f) && curCh<(int)CurrentChapter.lastCh){
 			boardPosRight=hitRight.transform;
 		}
 

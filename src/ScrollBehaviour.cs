@@ -11,11 +11,6 @@ public class ScrollBehaviour : MonoBehaviour
 
     Vector2 uvOffset = Vector2.zero;
 
-    public ScrollBehaviour()
-    {
-
-    }
-
     void LateUpdate()
     {
         // The offset keeps advancing while the renderer is off, so scrolling resumes where it

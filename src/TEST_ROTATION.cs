@@ -86,7 +86,7 @@ public class TEST_ROTATION : MonoBehaviour
             // position minus deltaPosition is where the finger was at the start of this frame.
             // movePos is the gap from prePos to it, scaled by Speed (0.38).
             nowPos = touch.position - touch.deltaPosition;
-            movePos = (Vector3)(prePos - nowPos) * Speed;
+            movePos = (prePos - nowPos) * Speed;
             targetingSpeed = 3.5f;
 
             tmpPos3 = touch.deltaPosition;
@@ -458,10 +458,6 @@ public class TEST_ROTATION : MonoBehaviour
             bgImage.color = new Color(r, r, r, alpha);
             yield return null;
         }
-    }
-
-    public TEST_ROTATION()
-    {
     }
 }
 

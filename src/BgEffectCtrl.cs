@@ -66,12 +66,12 @@ public class BgEffectCtrl : MonoBehaviour
     {
         GameMgr.OnBgEffect -= WhichChapter;
     }
-    void WhichChapter(int num)
+    void WhichChapter(int chapterNum)
     {
         if (CubeCtrl.instance.transform.gameObject != null)
         {
             cubeObj = CubeCtrl.instance.transform.gameObject;
-            switch (num)
+            switch (chapterNum)
             {
                 case 1:
                     InitTransform(1);

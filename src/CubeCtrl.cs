@@ -153,17 +153,17 @@ public class CubeCtrl : MonoBehaviour
 
         // This uses integer division. For w = 1080 the result is 810, so a 405-pixel touch gives
         // lerpValue 0.5, which is a 40° preview.
-        float half = (w * 3) / 4;
-        float boundary = GameMgr.instance.touchSize;
+        float fullPreviewLength = (w * 3) / 4;
+        float holdSize = GameMgr.instance.touchSize;
 
         // The fraction is capped at 1, so the preview never goes past the 80° vector.
-        if (boundary > half)
+        if (holdSize > fullPreviewLength)
         {
             lerpValue = 1f;
         }
         else
         {
-            lerpValue = boundary/half;
+            lerpValue = holdSize/fullPreviewLength;
         }
 
         result = new Vector3(lerpValue * dirVector.x, lerpValue * dirVector.y, lerpValue * dirVector.z);

@@ -122,7 +122,6 @@ public class EndingBallCtrl : MonoBehaviour
 
     IEnumerator Fall()
     {
-        Vector3 pos = tr.position;
         float tmpAccel = 1;
 
         while (tr.position.y > .2)

@@ -709,14 +709,14 @@ public class GameMgr : MonoBehaviour
                 }
                 if (GameObject.FindGameObjectWithTag("WARP2_1"))
                 {
-                    GameObject[] eleWarp11 = GameObject.FindGameObjectsWithTag("WARP2_1");
-                    GameObject[] eleWarp12 = GameObject.FindGameObjectsWithTag("WARP2_2");
-                    foreach (GameObject o in eleWarp11)
+                    GameObject[] eleWarp21 = GameObject.FindGameObjectsWithTag("WARP2_1");
+                    GameObject[] eleWarp22 = GameObject.FindGameObjectsWithTag("WARP2_2");
+                    foreach (GameObject o in eleWarp21)
                     {
                         //레이어 14 (Warp)
                         o.layer = 14;
                     }
-                    foreach (GameObject o in eleWarp12)
+                    foreach (GameObject o in eleWarp22)
                     {
                         //레이어 14 (Warp)
                         o.layer = 14;
@@ -724,14 +724,14 @@ public class GameMgr : MonoBehaviour
                 }
                 if (GameObject.FindGameObjectWithTag("WARP3_1"))
                 {
-                    GameObject[] eleWarp11 = GameObject.FindGameObjectsWithTag("WARP3_1");
-                    GameObject[] eleWarp12 = GameObject.FindGameObjectsWithTag("WARP3_2");
-                    foreach (GameObject o in eleWarp11)
+                    GameObject[] eleWarp31 = GameObject.FindGameObjectsWithTag("WARP3_1");
+                    GameObject[] eleWarp32 = GameObject.FindGameObjectsWithTag("WARP3_2");
+                    foreach (GameObject o in eleWarp31)
                     {
                         //레이어 14 (Warp)
                         o.layer = 14;
                     }
-                    foreach (GameObject o in eleWarp12)
+                    foreach (GameObject o in eleWarp32)
                     {
                         //레이어 14 (Warp)
                         o.layer = 14;
@@ -978,19 +978,19 @@ public class GameMgr : MonoBehaviour
                 {
                     OnBgEffect(2);
 
-                    var item = Instantiate(AxisMgr.instance.ch2Efct);
+                    Instantiate(AxisMgr.instance.ch2Efct);
                 }
                 else if (chapterState == ChapterState.ch3)
                 {
                     OnBgEffect(3);
 
-                    var item = Instantiate(AxisMgr.instance.ch3Efct);
+                    Instantiate(AxisMgr.instance.ch3Efct);
                 }
                 else if (chapterState == ChapterState.ch4)
                 {
                     OnBgEffect(4);
 
-                    var item = Instantiate(AxisMgr.instance.ch4Efct);
+                    Instantiate(AxisMgr.instance.ch4Efct);
                 }
             }
 
@@ -1048,10 +1048,10 @@ public class GameMgr : MonoBehaviour
             }
             // Highlights the level's position within its group of ten. Example: level 23 lights
             // dot index 2, and level 30 lights dot index 9.
-            int whichChapter = curLevelNumber % 10;
-            if (whichChapter != 0)
+            int levelInChapter = curLevelNumber % 10;
+            if (levelInChapter != 0)
             {
-                AxisMgr.instance.dots[whichChapter - 1].GetComponent<Image>().sprite = AxisMgr.instance.bigDot;
+                AxisMgr.instance.dots[levelInChapter - 1].GetComponent<Image>().sprite = AxisMgr.instance.bigDot;
             }
             else
             {
@@ -1136,16 +1136,16 @@ public class GameMgr : MonoBehaviour
         var baseScale = GameObject.FindGameObjectWithTag(warpTagFirst).transform.localScale.y;
         GameObject warp1 = GameObject.FindGameObjectWithTag(warpPosTagFirst);
         GameObject warp2 = GameObject.FindGameObjectWithTag(warpPosTagSecond);
-        GameObject rs11 = Instantiate(AxisMgr.instance.warp_3D, warp1.transform);
-        GameObject rs12 = Instantiate(AxisMgr.instance.warp_3D, warp2.transform);
-        rs11.transform.localPosition = Vector3.zero;
-        rs11.transform.localScale = new Vector3(baseScale, baseScale, baseScale);
-        rs11.transform.localRotation = Quaternion.identity;
-        rs12.transform.localPosition = Vector3.zero;
-        rs12.transform.localScale = new Vector3(baseScale, baseScale, baseScale);
-        rs12.transform.localRotation = Quaternion.identity;
-        rs11.transform.FindChild("teleport_thick").transform.GetChild(0).gameObject.GetComponent<MeshRenderer>().material = warpMaterial;
-        rs12.transform.FindChild("teleport_thick").transform.GetChild(0).gameObject.GetComponent<MeshRenderer>().material = warpMaterial;
+        GameObject warpModel1 = Instantiate(AxisMgr.instance.warp_3D, warp1.transform);
+        GameObject warpModel2 = Instantiate(AxisMgr.instance.warp_3D, warp2.transform);
+        warpModel1.transform.localPosition = Vector3.zero;
+        warpModel1.transform.localScale = new Vector3(baseScale, baseScale, baseScale);
+        warpModel1.transform.localRotation = Quaternion.identity;
+        warpModel2.transform.localPosition = Vector3.zero;
+        warpModel2.transform.localScale = new Vector3(baseScale, baseScale, baseScale);
+        warpModel2.transform.localRotation = Quaternion.identity;
+        warpModel1.transform.FindChild("teleport_thick").transform.GetChild(0).gameObject.GetComponent<MeshRenderer>().material = warpMaterial;
+        warpModel2.transform.FindChild("teleport_thick").transform.GetChild(0).gameObject.GetComponent<MeshRenderer>().material = warpMaterial;
         // Make Water SetActive(false)
         warp1.transform.FindChild("L_water_essencel(Main Camera_click play)").gameObject.SetActive(false);
         warp2.transform.FindChild("L_water_essencel(Main Camera_click play)").gameObject.SetActive(false);
@@ -2379,20 +2379,20 @@ public class GameMgr : MonoBehaviour
             else if (LineCtrl.instance.prevObj.tag == "WARP2_1" ||
                      LineCtrl.instance.prevObj.tag == "WARP2_2")
             {
-                var pos11 = GameObject.FindGameObjectWithTag("WARP_POS2_1");
-                var pos12 = GameObject.FindGameObjectWithTag("WARP_POS2_2");
+                var pos21 = GameObject.FindGameObjectWithTag("WARP_POS2_1");
+                var pos22 = GameObject.FindGameObjectWithTag("WARP_POS2_2");
 
-                pos11.transform.FindChild("warp_3d(Clone)").FindChild("teleport_thick").GetChild(0).GetComponent<MeshRenderer>().material = LineCtrl.instance.prevMaterial;
-                pos12.transform.FindChild("warp_3d(Clone)").FindChild("teleport_thick").GetChild(0).GetComponent<MeshRenderer>().material = LineCtrl.instance.prevMaterial;
+                pos21.transform.FindChild("warp_3d(Clone)").FindChild("teleport_thick").GetChild(0).GetComponent<MeshRenderer>().material = LineCtrl.instance.prevMaterial;
+                pos22.transform.FindChild("warp_3d(Clone)").FindChild("teleport_thick").GetChild(0).GetComponent<MeshRenderer>().material = LineCtrl.instance.prevMaterial;
             }
             else if (LineCtrl.instance.prevObj.tag == "WARP3_1" ||
                      LineCtrl.instance.prevObj.tag == "WARP3_2")
             {
-                var pos11 = GameObject.FindGameObjectWithTag("WARP_POS3_1");
-                var pos12 = GameObject.FindGameObjectWithTag("WARP_POS3_2");
+                var pos31 = GameObject.FindGameObjectWithTag("WARP_POS3_1");
+                var pos32 = GameObject.FindGameObjectWithTag("WARP_POS3_2");
 
-                pos11.transform.FindChild("warp_3d(Clone)").FindChild("teleport_thick").GetChild(0).GetComponent<MeshRenderer>().material = LineCtrl.instance.prevMaterial;
-                pos12.transform.FindChild("warp_3d(Clone)").FindChild("teleport_thick").GetChild(0).GetComponent<MeshRenderer>().material = LineCtrl.instance.prevMaterial;
+                pos31.transform.FindChild("warp_3d(Clone)").FindChild("teleport_thick").GetChild(0).GetComponent<MeshRenderer>().material = LineCtrl.instance.prevMaterial;
+                pos32.transform.FindChild("warp_3d(Clone)").FindChild("teleport_thick").GetChild(0).GetComponent<MeshRenderer>().material = LineCtrl.instance.prevMaterial;
             }
         }
     }

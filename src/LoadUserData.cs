@@ -16,12 +16,12 @@ public class LoadUserData : MonoBehaviour {
         strjsonData = jsonData.text;
        
         var n = JSON.Parse(strjsonData);
-        string tmpStr = n["name"].ToString();
+        string userName = n["name"].ToString();
         // A missing status or level node reads as 0 through AsInt.
-        int tmpState = n["status"]["level"].AsInt;
+        int level = n["status"]["level"].AsInt;
 
-        Debug.Log(tmpStr);
-        Debug.Log(tmpState.ToString());
+        Debug.Log(userName);
+        Debug.Log(level.ToString());
 
         for (int i = 0; i < n["skills"].Count; i++)
         {

@@ -98,8 +98,8 @@ public class PopupMenuCtrl : MonoBehaviour {
 
         // Undo the pause and the camera blur that came with the popup.
         Time.timeScale = 1f;
-        GameObject BGM = Camera.main.gameObject;
-        BGM.GetComponent<UnityStandardAssets.ImageEffects.Blur>().enabled = false;
+        GameObject mainCamera = Camera.main.gameObject;
+        mainCamera.GetComponent<UnityStandardAssets.ImageEffects.Blur>().enabled = false;
         GameObject dataMgr = GameObject.Find("DataMgr");
         // Stop the pending DataMgr coroutine before starting the hide animation, so the two do not
         // run at once.

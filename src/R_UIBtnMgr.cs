@@ -55,12 +55,12 @@ public class R_UIBtnMgr : MonoBehaviour {
 		// sharp.
 		camera.GetComponent<UnityStandardAssets.ImageEffects.BlurOptimized> ().enabled = true;
 		camera.GetComponent<UnityStandardAssets.ImageEffects.BlurOptimized> ().blurSize = 0.0f;
-		float i = camera.GetComponent<UnityStandardAssets.ImageEffects.BlurOptimized> ().blurSize;
+		float blurSize = camera.GetComponent<UnityStandardAssets.ImageEffects.BlurOptimized> ().blurSize;
 		// The blur grows by 3 per second from 0, so it takes about 0.77 s to pass 2.3. Closing the
 		// popup ends the loop early, so it cannot overwrite the reset done on exit.
-		while (i < 2.3f && R_GameMgr.instance.isPopup) {
-			i += Time.deltaTime * 3.0f;
-			camera.GetComponent<UnityStandardAssets.ImageEffects.BlurOptimized> ().blurSize = i;
+		while (blurSize < 2.3f && R_GameMgr.instance.isPopup) {
+			blurSize += Time.deltaTime * 3.0f;
+			camera.GetComponent<UnityStandardAssets.ImageEffects.BlurOptimized> ().blurSize = blurSize;
 			yield return null;
 		}
 	}

@@ -81,8 +81,8 @@ public class RollbackTutManager : MonoBehaviour
         // Player input and the undo button are locked first, so nothing can be pressed before the
         // tutorial is visible.
         GameMgr.instance.controllable = false;
-        var btn4 = GameObject.Find("RollbackBtn");
-        btn4.GetComponent<Button>().interactable = false;
+        var rollbackBtn = GameObject.Find("RollbackBtn");
+        rollbackBtn.GetComponent<Button>().interactable = false;
         
         OtherButtonCtrl(false);
         StartCoroutine(CheckCharacterIsMoving());
@@ -92,29 +92,29 @@ public class RollbackTutManager : MonoBehaviour
     /// Sound, home and restart buttons are hidden as well as disabled, leaving only the undo button
     /// on screen.
     /// </summary>
-    void OtherButtonCtrl(bool flag)
+    void OtherButtonCtrl(bool enable)
     {
-        var btn2 = GameObject.Find("SoundBtn");
-        var btn3 = GameObject.Find("HomeBtn");
-        var btn5 = GameObject.Find("RestartBtn");
+        var soundBtn = GameObject.Find("SoundBtn");
+        var homeBtn = GameObject.Find("HomeBtn");
+        var restartBtn = GameObject.Find("RestartBtn");
 
-        if (flag)
+        if (enable)
         {
-            btn2.GetComponent<Image>().enabled = true;
-            btn2.GetComponent<Button>().interactable = true;
-            btn3.GetComponent<Image>().enabled = true;
-            btn3.GetComponent<Button>().interactable = true;
-            btn5.GetComponent<Image>().enabled = true;
-            btn5.GetComponent<Button>().interactable = true;
+            soundBtn.GetComponent<Image>().enabled = true;
+            soundBtn.GetComponent<Button>().interactable = true;
+            homeBtn.GetComponent<Image>().enabled = true;
+            homeBtn.GetComponent<Button>().interactable = true;
+            restartBtn.GetComponent<Image>().enabled = true;
+            restartBtn.GetComponent<Button>().interactable = true;
         }
         else
         {
-            btn2.GetComponent<Image>().enabled = false;
-            btn2.GetComponent<Button>().interactable = false;
-            btn3.GetComponent<Image>().enabled = false;
-            btn3.GetComponent<Button>().interactable = false;
-            btn5.GetComponent<Image>().enabled = false;
-            btn5.GetComponent<Button>().interactable = false;
+            soundBtn.GetComponent<Image>().enabled = false;
+            soundBtn.GetComponent<Button>().interactable = false;
+            homeBtn.GetComponent<Image>().enabled = false;
+            homeBtn.GetComponent<Button>().interactable = false;
+            restartBtn.GetComponent<Image>().enabled = false;
+            restartBtn.GetComponent<Button>().interactable = false;
         }
     }
 
@@ -130,10 +130,10 @@ public class RollbackTutManager : MonoBehaviour
         tutPanel.GetComponent<Image>().color = new Color(1f, 1f, 1f, 1f);
         StartCoroutine(LerpImage());
 
-        var btn4 = GameObject.Find("RollbackBtn");
+        var rollbackBtn = GameObject.Find("RollbackBtn");
         // The undo button is enabled only after the panel appears, so the click that ends the
         // tutorial is the first one possible.
-        btn4.GetComponent<Button>().interactable = true;
+        rollbackBtn.GetComponent<Button>().interactable = true;
     }
 
     IEnumerator LerpImage()

@@ -451,15 +451,15 @@ public class StoryMgr : MonoBehaviour
     {
         while (btn1.GetComponent<Image>().color.a < 1)
         {
-            float a = btn1.GetComponent<Image>().color.a + 0.02f;
+            float alpha = btn1.GetComponent<Image>().color.a + 0.02f;
             if (GameObject.Find("RollbackBtn") != null)
             {
-                btn4.GetComponent<Image>().color = new Color(1, 1, 1, a);
+                btn4.GetComponent<Image>().color = new Color(1, 1, 1, alpha);
             }
-            btn1.GetComponent<Image>().color = new Color(1, 1, 1, a);
-            btn2.GetComponent<Image>().color = new Color(1, 1, 1, a);
-            btn3.GetComponent<Image>().color = new Color(1, 1, 1, a);
-            number.GetComponent<Text>().color = new Color(number.GetComponent<Text>().color.r, number.GetComponent<Text>().color.g, number.GetComponent<Text>().color.b, a);
+            btn1.GetComponent<Image>().color = new Color(1, 1, 1, alpha);
+            btn2.GetComponent<Image>().color = new Color(1, 1, 1, alpha);
+            btn3.GetComponent<Image>().color = new Color(1, 1, 1, alpha);
+            number.GetComponent<Text>().color = new Color(number.GetComponent<Text>().color.r, number.GetComponent<Text>().color.g, number.GetComponent<Text>().color.b, alpha);
             yield return null;
         }
     }

@@ -22,8 +22,8 @@ public class TEST_ROTATION : MonoBehaviour
     private Transform background;
     public bool blockRollbackWhenObserveMod_PlayModChange = true;
 
-    private Vector2 nowPos, prePos, tmpPos1, tmpPos2;
-    private Vector3 movePos, tmpPos3;
+    private Vector2 nowPos, prePos, touchStartPos, touchPos;
+    private Vector3 movePos, dragDir;
     private float distance, time, velocity;
 
     private bool one_tap, one_tap_for_end, option_Observation, timer_running;
@@ -75,7 +75,7 @@ public class TEST_ROTATION : MonoBehaviour
         if (touch.phase == TouchPhase.Began)
         {
             prePos = touch.position;
-            tmpPos1 = touch.position;
+            touchStartPos = touch.position;
             // The target starts from the cube's current rotation, so a new drag never jumps back
             // to wherever the target was left.
             target.transform.rotation = transform.rotation;
@@ -89,18 +89,18 @@ public class TEST_ROTATION : MonoBehaviour
             movePos = (prePos - nowPos) * Speed;
             targetingSpeed = 3.5f;
 
-            tmpPos3 = touch.deltaPosition;
-            tmpPos3.Normalize();
-            tmpPos2 = touch.position;
+            dragDir = touch.deltaPosition;
+            dragDir.Normalize();
+            touchPos = touch.position;
 
             // The distance is in units of 100 pixels, measured from the touch start, over the
             // seconds since Began. Example: 300 px in 0.5 s gives 3 / 0.5 = 6.
-            distance = (tmpPos2 - tmpPos1).magnitude / 100f;
+            distance = (touchPos - touchStartPos).magnitude / 100f;
             time = Time.time - timer_for_doubleTab;
             velocity = distance / time;
 
-            float dirX = tmpPos3.x;
-            float dirY = tmpPos3.y;
+            float dirX = dragDir.x;
+            float dirY = dragDir.y;
 
             // A mostly vertical drag (|dirX| < 0.2) rotates on x and z together and yaws on
             // -movePos.x.

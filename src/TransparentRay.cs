@@ -7,8 +7,8 @@ public class TransparentRay : MonoBehaviour
 
     private Transform tr;
     private GameObject ball;
-    private Vector3 dir;
-    private Vector3 length;
+    private Vector3 ballPos;
+    private Vector3 toBall;
     private bool hitDetector;
 
     Material outlineMaterial;
@@ -44,21 +44,21 @@ public class TransparentRay : MonoBehaviour
 
     void GetObstacles()
     {
-        dir = ball.transform.position;
-        length = dir - tr.position;
+        ballPos = ball.transform.position;
+        toBall = ballPos - tr.position;
 
         // Two rays are cast, 7 pixels to the right and left of the ball's screen point, so cover
         // over either side of the ball counts as hidden.
-        Ray ray1 = Camera.main.ScreenPointToRay(Camera.main.WorldToScreenPoint(dir) + new Vector3(7f, 0, 0));
-        Ray ray2 = Camera.main.ScreenPointToRay(Camera.main.WorldToScreenPoint(dir) + new Vector3(-7f, 0, 0));
-        Debug.DrawRay(ray1.origin, ray1.direction * (length.magnitude - 0.3f), Color.black);
-        Debug.DrawRay(ray2.origin, ray2.direction * (length.magnitude - 0.3f), Color.black);
+        Ray ray1 = Camera.main.ScreenPointToRay(Camera.main.WorldToScreenPoint(ballPos) + new Vector3(7f, 0, 0));
+        Ray ray2 = Camera.main.ScreenPointToRay(Camera.main.WorldToScreenPoint(ballPos) + new Vector3(-7f, 0, 0));
+        Debug.DrawRay(ray1.origin, ray1.direction * (toBall.magnitude - 0.3f), Color.black);
+        Debug.DrawRay(ray2.origin, ray2.direction * (toBall.magnitude - 0.3f), Color.black);
 
         RaycastHit hit1, hit2;
         
         // Rays stop 0.3 short of the camera-to-ball distance, so objects behind the ball are not
         // hit.
-        if (Physics.Raycast(ray1.origin, ray1.direction, out hit1, (length.magnitude - 0.3f), layerMaskForBall) || Physics.Raycast(ray2.origin, ray2.direction, out hit2, (length.magnitude - 0.3f), layerMaskForBall))
+        if (Physics.Raycast(ray1.origin, ray1.direction, out hit1, (toBall.magnitude - 0.3f), layerMaskForBall) || Physics.Raycast(ray2.origin, ray2.direction, out hit2, (toBall.magnitude - 0.3f), layerMaskForBall))
         {
             hitDetector = true;
         }

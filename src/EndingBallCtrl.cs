@@ -322,7 +322,7 @@ public class EndingBallCtrl : MonoBehaviour
         }
     }
 
-    IEnumerator PlayGoal(Transform paramTrans)
+    IEnumerator PlayGoal(Transform goal)
     {
         yield return new WaitForSeconds(.5f);
 
@@ -330,25 +330,25 @@ public class EndingBallCtrl : MonoBehaviour
         {
             // Eases toward 1.5 below the goal. Crossing y = 0 fires the goal effect once, guarded
             // by goalEffectFlag.
-            tr.position = Vector3.Lerp(tr.position, new Vector3(paramTrans.position.x, paramTrans.position.y - 1.5f, paramTrans.position.z), Time.deltaTime * 1.5f);
+            tr.position = Vector3.Lerp(tr.position, new Vector3(goal.position.x, goal.position.y - 1.5f, goal.position.z), Time.deltaTime * 1.5f);
 
             if (tr.position.y < 0 && goalEffectFlag == false)
             {
                 goalEffectFlag = true;
-                PlayGoalEffect(paramTrans);
+                PlayGoalEffect(goal);
             }
             yield return null;
         }
     }
 
-    private void PlayGoalEffect(Transform transform)
+    private void PlayGoalEffect(Transform goal)
     {
         followingShadow = false;
 
         if (SoundEffectMgr.instance.soundEffectOnFlag)
             playGoalSound();
 
-        Instantiate(goalEffect, transform.position, transform.rotation);
+        Instantiate(goalEffect, goal.position, goal.rotation);
         StartCoroutine(ChangeLevel());
     }
 

@@ -285,15 +285,15 @@ public class GameMgr : MonoBehaviour
 
         LevelSize();
         AssignChapterState();
-        int newValidSize = Screen.width;
-        if (newValidSize > 1080)
+        int screenWidth = Screen.width;
+        if (screenWidth > 1080)
         {
-            newValidSize = 1080;
+            screenWidth = 1080;
         }
         // Swipe threshold is a fifth of the screen width, with the width capped at 1080 pixels so
         // tablets do not need longer swipes. Example: a 720 px wide screen gives 144, and a 1440
         // px screen is capped to 1080 and gives 216.
-        validSize = newValidSize * 4.0f / 20.0f;
+        validSize = screenWidth * 4.0f / 20.0f;
         // Bit mask containing only the Outline layer, which the raycasts in the input handlers
         // use.
         layerOutline = (1 << LayerMask.NameToLayer("Outline"));
@@ -424,48 +424,48 @@ public class GameMgr : MonoBehaviour
                     if (x > 0.5f)
                     {
                         gameOvers[i].transform.localPosition = new Vector3(0.5f, 0.0f, 0.0f);
-                        var prefabPlat = Instantiate(gameOvers[i], gameOvers[i].transform.parent);
-                        prefabPlat.GetComponent<MeshCollider>().enabled = false;
+                        var visibleCopy = Instantiate(gameOvers[i], gameOvers[i].transform.parent);
+                        visibleCopy.GetComponent<MeshCollider>().enabled = false;
                         gameOvers[i].transform.localPosition = new Vector3(0.51f, 0.0f, 0.0f);
                         gameOvers[i].GetComponent<MeshRenderer>().enabled = false;
                     }
                     else if (x < -0.5f)
                     {
                         gameOvers[i].transform.localPosition = new Vector3(-0.5f, 0.0f, 0.0f);
-                        var prefabPlat = Instantiate(gameOvers[i], gameOvers[i].transform.parent);
-                        prefabPlat.GetComponent<MeshCollider>().enabled = false;
+                        var visibleCopy = Instantiate(gameOvers[i], gameOvers[i].transform.parent);
+                        visibleCopy.GetComponent<MeshCollider>().enabled = false;
                         gameOvers[i].transform.localPosition = new Vector3(-0.51f, 0.0f, 0.0f);
                         gameOvers[i].GetComponent<MeshRenderer>().enabled = false;
                     }
                     else if (y > 0.5f)
                     {
                         gameOvers[i].transform.localPosition = new Vector3(0.0f, 0.5f, 0.0f);
-                        var prefabPlat = Instantiate(gameOvers[i], gameOvers[i].transform.parent);
-                        prefabPlat.GetComponent<MeshCollider>().enabled = false;
+                        var visibleCopy = Instantiate(gameOvers[i], gameOvers[i].transform.parent);
+                        visibleCopy.GetComponent<MeshCollider>().enabled = false;
                         gameOvers[i].transform.localPosition = new Vector3(0.0f, 0.51f, 0.0f);
                         gameOvers[i].GetComponent<MeshRenderer>().enabled = false;
                     }
                     else if (y < -0.5f)
                     {
                         gameOvers[i].transform.localPosition = new Vector3(0.0f, -0.5f, 0.0f);
-                        var prefabPlat = Instantiate(gameOvers[i], gameOvers[i].transform.parent);
-                        prefabPlat.GetComponent<MeshCollider>().enabled = false;
+                        var visibleCopy = Instantiate(gameOvers[i], gameOvers[i].transform.parent);
+                        visibleCopy.GetComponent<MeshCollider>().enabled = false;
                         gameOvers[i].transform.localPosition = new Vector3(0.0f, -0.51f, 0.0f);
                         gameOvers[i].GetComponent<MeshRenderer>().enabled = false;
                     }
                     else if (z > 0.5f)
                     {
                         gameOvers[i].transform.localPosition = new Vector3(0.0f, 0.0f, 0.5f);
-                        var prefabPlat = Instantiate(gameOvers[i], gameOvers[i].transform.parent);
-                        prefabPlat.GetComponent<MeshCollider>().enabled = false;
+                        var visibleCopy = Instantiate(gameOvers[i], gameOvers[i].transform.parent);
+                        visibleCopy.GetComponent<MeshCollider>().enabled = false;
                         gameOvers[i].transform.localPosition = new Vector3(0.0f, 0.0f, 0.51f);
                         gameOvers[i].GetComponent<MeshRenderer>().enabled = false;
                     }
                     else if (z < -0.5f)
                     {
                         gameOvers[i].transform.localPosition = new Vector3(0.0f, 0.0f, -0.5f);
-                        var prefabPlat = Instantiate(gameOvers[i], gameOvers[i].transform.parent);
-                        prefabPlat.GetComponent<MeshCollider>().enabled = false;
+                        var visibleCopy = Instantiate(gameOvers[i], gameOvers[i].transform.parent);
+                        visibleCopy.GetComponent<MeshCollider>().enabled = false;
                         gameOvers[i].transform.localPosition = new Vector3(0.0f, 0.0f, -0.51f);
                         gameOvers[i].GetComponent<MeshRenderer>().enabled = false;
                     }
@@ -950,10 +950,10 @@ public class GameMgr : MonoBehaviour
                 for (int i = 0; i < goalChildList.Length; i++)
                 {
                     goalChildList[i] = goalPoints.transform.GetChild(i).gameObject;
-                    var k = goalChildList[i].transform.localScale.x;
+                    var childScale = goalChildList[i].transform.localScale.x;
                     // Each goal point child is scaled by the goal's y scale. Example: a child x
                     // scale of 2 with a goal y scale of 0.5 gives a uniform scale of 1.
-                    goalChildList[i].transform.localScale = new Vector3(k * baseY, k * baseY, k * baseY);
+                    goalChildList[i].transform.localScale = new Vector3(childScale * baseY, childScale * baseY, childScale * baseY);
                 }
 
                 goal.GetComponent<MeshRenderer>().enabled = false;

@@ -67,14 +67,14 @@ public class IntroSpecialChapter : MonoBehaviour
 	{
 		yield return new WaitForSeconds (0.5f);
 
-		float temp = canvas.alpha;
+		float alpha = canvas.alpha;
 
-		while (temp < 1) {
-			temp = canvas.alpha;
+		while (alpha < 1) {
+			alpha = canvas.alpha;
 			// Alpha rises by 6 per second, so the fade lasts about 1/6 s, roughly 10 frames at 60
 			// fps.
-			temp += Time.deltaTime * 6f;
-			canvas.alpha = temp;
+			alpha += Time.deltaTime * 6f;
+			canvas.alpha = alpha;
 
 			yield return null;
 		}

@@ -194,10 +194,10 @@ public class LineCtrl : MonoBehaviour {
 	void DestroyCharLine()
 	{
 		if (GameObject.FindGameObjectWithTag ("LINENEW") != null) {
-			GameObject[] a = GameObject.FindGameObjectsWithTag("LINENEW");
-			for(int i=0;i<a.Length;i++)
+			GameObject[] lineCopies = GameObject.FindGameObjectsWithTag("LINENEW");
+			for(int i=0;i<lineCopies.Length;i++)
 			{
-				Destroy(a[i]);
+				Destroy(lineCopies[i]);
 
 			}
 			

@@ -24,8 +24,7 @@ public class MainCameraRay: MonoBehaviour {
         if (Input.touches.Length > 0)
         {
             Vector2 point = Input.GetTouch(0).position;
-            Vector2 v = new Vector2(point.x, point.y);
-            Ray ray = camera.ScreenPointToRay(v);
+            Ray ray = camera.ScreenPointToRay(point);
 
             RaycastHit hit;
             // The press has to start on a collider, so a drag that merely ends on a face opens

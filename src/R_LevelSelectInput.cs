@@ -52,10 +52,10 @@ public class R_LevelSelectInput : MonoBehaviour {
 
 
 	void Targeting(){
-		Quaternion target=this.target.transform.rotation;
+		Quaternion targetRot=target.transform.rotation;
 		// Follows the target rotation. speed is 20 before the first touch and 15 afterward, which
 		// gives a slower follow.
-		cube.transform.rotation=Quaternion.Slerp(cube.transform.rotation,target,speed*Time.deltaTime);
+		cube.transform.rotation=Quaternion.Slerp(cube.transform.rotation,targetRot,speed*Time.deltaTime);
 
 	}
 
